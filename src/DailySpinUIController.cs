@@ -128,7 +128,7 @@ public class DailySpinUIController : MonoBehaviour {
     {
         GameObject popInfo = Instantiate(popUp) as GameObject;
         // Offers a spin for 100 cash when no spin is left.
-        popInfo.GetComponent<PopUp>().setPopUp("No spin available", "Do you want to Spin for 100 Cash?", "YES", "playSpin");
+        popInfo.GetComponent<GenericPopUp>().setPopUp("No spin available", "Do you want to Spin for 100 Cash?", "YES", "playSpin");
         popInfo.gameObject.transform.SetParent(popUpParent.transform, false);
     }
 
@@ -149,7 +149,7 @@ public class DailySpinUIController : MonoBehaviour {
         else
         {
             GameObject popInfo = Instantiate(popUp) as GameObject;
-            popInfo.GetComponent<PopUp>().setPopUp("Warning", "Sorry ! \n You are out of Cash now.\nWatch Video to earn Free Spin.", "Watch Video", "FreeSpinVideo");
+            popInfo.GetComponent<GenericPopUp>().setPopUp("Warning", "Sorry ! \n You are out of Cash now.\nWatch Video to earn Free Spin.", "Watch Video", "FreeSpinVideo");
             popInfo.gameObject.transform.SetParent(popUpParent.transform, false);
         }
     }

@@ -39,6 +39,36 @@ public class GenericPopUp : MonoBehaviour {
                 PlayerPrefs.SetFloat("PolicyAgreed", 1.0f);
 
             }
+            else if(action.StartsWith("Vehicle_"))
+            {
+                // Buys vehicle N at its shop price and shows it as owned.
+                VehicleSelection vehicleSelection = FindObjectOfType<VehicleSelection>();
+                int vehicleNum = int.Parse(action.Substring("Vehicle_".Length));
+                Constants.SetTotalCash(-vehicleSelection.vehiclePrice_val[vehicleNum]);
+                PlayerPrefs.SetInt("VehicleBuy_" + vehicleNum, 0);
+                vehicleSelection.VehicleUI();
+                vehicleSelection.TotalCoinsUI();
+                FindObjectOfType<TopBarUI>().TotalCashUI();
+            }
+            else if(action.StartsWith("MissilePack"))
+            {
+                MissileScreenUI missileScreen = FindObjectOfType<MissileScreenUI>();
+                int pack = int.Parse(action.Substring("MissilePack".Length));
+                Constants.SetTotalCash(-missileScreen.missilePackList[pack]);
+                Constants.SetTotalMissile(missileScreen.missilePackSize[pack]);
+            }
+            else if(action.Equals("StoreButton"))
+            {
+                FindObjectOfType<TopBarUI>().StoreBtnPressed();
+            }
+            else if(action.Equals("watch_video") || action.Equals("FreeSpinVideo"))
+            {
+                IntegrationManager.Instance.ShowUnityAds_RewardedVideo();
+            }
+            else if(action.Equals("playSpin"))
+            {
+                FindObjectOfType<DailySpinUIController>().checkAndSpin();
+            }
            
             closePopUp();
         }

@@ -10,6 +10,7 @@ public class MissileScreenUI : MonoBehaviour{
 	UIHandler uiHandler;
 	public GameObject popUp, parent;
 	public int[] missilePackList;
+	public int[] missilePackSize;
 
 	public Scrollbar progressSlider;
 
@@ -37,11 +38,11 @@ public class MissileScreenUI : MonoBehaviour{
 
 		if (missilePackList [0] <= Constants.GetTotalCash()) {
 			GameObject ref_popup = (GameObject)Instantiate (popUp);
-			ref_popup.GetComponent<PopUp> ().setPopUp ("CONFIRMATION", "Are You Sure?", "yes", "MissilePack0");		
+			ref_popup.GetComponent<GenericPopUp> ().setPopUp ("CONFIRMATION", "Are You Sure?", "yes", "MissilePack0");		
 			ref_popup.transform.SetParent (parent.transform, false);
 		} else {
 			GameObject ref_popup = (GameObject)Instantiate (popUp);
-			ref_popup.GetComponent<PopUp> ().setPopUp ("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");		
+			ref_popup.GetComponent<GenericPopUp> ().setPopUp ("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");		
 			ref_popup.transform.SetParent (parent.transform, false);
 		}
 	}
@@ -53,11 +54,11 @@ public class MissileScreenUI : MonoBehaviour{
 
 		if (missilePackList [1] <= Constants.GetTotalCash()) {
 			GameObject ref_popup = (GameObject)Instantiate (popUp);
-			ref_popup.GetComponent<PopUp> ().setPopUp ("CONFIRMATION", "Are You Sure?", "yes", "MissilePack1");		
+			ref_popup.GetComponent<GenericPopUp> ().setPopUp ("CONFIRMATION", "Are You Sure?", "yes", "MissilePack1");		
 			ref_popup.transform.SetParent (parent.transform, false);
 		} else {
 			GameObject ref_popup = (GameObject)Instantiate (popUp);
-			ref_popup.GetComponent<PopUp> ().setPopUp ("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");		
+			ref_popup.GetComponent<GenericPopUp> ().setPopUp ("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");		
 			ref_popup.transform.SetParent (parent.transform, false);
 		}
 	}
@@ -68,11 +69,11 @@ public class MissileScreenUI : MonoBehaviour{
 
 		if (missilePackList [2] <= Constants.GetTotalCash()) {
 			GameObject ref_popup = (GameObject)Instantiate (popUp);
-			ref_popup.GetComponent<PopUp> ().setPopUp ("CONFIRMATION", "Are You Sure?", "yes", "MissilePack2");		
+			ref_popup.GetComponent<GenericPopUp> ().setPopUp ("CONFIRMATION", "Are You Sure?", "yes", "MissilePack2");		
 			ref_popup.transform.SetParent (parent.transform, false);
 		} else {
 			GameObject ref_popup = (GameObject)Instantiate (popUp);
-			ref_popup.GetComponent<PopUp> ().setPopUp ("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");		
+			ref_popup.GetComponent<GenericPopUp> ().setPopUp ("NOT ENOUGH CASH", "Buy cash.", "Store", "StoreButton");		
 			ref_popup.transform.SetParent (parent.transform, false);
 		}
 	}

@@ -72,7 +72,7 @@ public class TopBarUI : MonoBehaviour {
             Singleton<GameController>.Instance.soundController.ButtonClick();
         }
         GameObject popUpObj=Instantiate(popUp) as GameObject;
-        popUpObj.GetComponent<PopUp>().setPopUp("Watch Video", "Watch Video to get Cash.", "Watch Video", "watch_video");
+        popUpObj.GetComponent<GenericPopUp>().setPopUp("Watch Video", "Watch Video to get Cash.", "Watch Video", "watch_video");
         popUpObj.transform.SetParent(gameObject.transform, false);
         IntegrationManager.Instance.UpdateAnalytics("WatchVideo Button");
     }

@@ -130,12 +130,12 @@ public class VehicleSelection : MonoBehaviour {
 		if (PlayerPrefs.GetInt("VehicleBuy_" + vehicleNum) == 1) {
 			if (vehiclePrice_val [vehicleNum] <= Constants.GetTotalCash ()) {
 				GameObject popup = Instantiate (popUp) as GameObject;
-				popup.GetComponent<PopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "Vehicle_" + vehicleNum);
+				popup.GetComponent<GenericPopUp>().setPopUp("CONFIRMATION", "Are You Sure?", "yes", "Vehicle_" + vehicleNum);
 				// Passing false keeps the popup's own layout instead of its world position.
 				popup.transform.SetParent(parent.transform, false);
 			} else {
 				GameObject popup = Instantiate (popUp) as GameObject;
-				popup.GetComponent<PopUp>().setPopUp("NOT ENOUGH CASH", "Go to store to buy cash.", "Store", "StoreButton");
+				popup.GetComponent<GenericPopUp>().setPopUp("NOT ENOUGH CASH", "Go to store to buy cash.", "Store", "StoreButton");
 				popup.transform.SetParent(parent.transform, false);
 			}
 		}

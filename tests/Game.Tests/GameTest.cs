@@ -1,0 +1,53 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    // Every test starts from a clean engine: no objects, time at 0, empty prefs, and the game's static fields back
+    // to their first values.
+    public abstract class GameTest : IDisposable
+    {
+        static readonly List<(FieldInfo field, object value)> statics = new List<(FieldInfo, object)>();
+
+        static GameTest()
+        {
+            Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.Combine(Path.GetTempPath(), "game-tests-prefs.txt"));
+            IEnumerable<Type> types = typeof(GameController).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+                .Concat(new[] { typeof(Singleton<GameController>) });
+            foreach (Type t in types)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    if (!f.IsLiteral && !f.IsInitOnly)
+                        statics.Add((f, f.GetValue(null)));
+        }
+
+        protected GameTest()
+        {
+            Engine.Reset();
+            foreach ((FieldInfo field, object value) in statics)
+                field.SetValue(null, value);
+        }
+
+        public virtual void Dispose()
+        {
+            Engine.Reset();
+        }
+
+        protected static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+                Engine.Step();
+        }
+
+        protected static T Add<T>(string name) where T : Component
+        {
+            return new GameObject(name).AddComponent<T>();
+        }
+    }
+}
