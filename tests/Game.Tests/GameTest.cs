@@ -27,7 +27,16 @@ namespace Game.Tests
                         statics.Add((f, f.GetValue(null)));
         }
 
+        readonly TextWriter console = Console.Out;
+        protected readonly StringWriter Output = new StringWriter();
+
         protected GameTest()
+        {
+            Console.SetOut(Output);
+            Clean();
+        }
+
+        protected static void Clean()
         {
             Engine.Reset();
             foreach ((FieldInfo field, object value) in statics)
@@ -37,6 +46,27 @@ namespace Game.Tests
         public virtual void Dispose()
         {
             Engine.Reset();
+            Console.SetOut(console);
+        }
+
+        // The player opens the game, as the host starts it.
+        protected static void StartGame()
+        {
+            Host.Program.Start();
+        }
+
+        // A host command; a command the host reports as failed fails the test.
+        protected void Run(string command)
+        {
+            int before = Output.GetStringBuilder().Length;
+            Host.Commands.Run(command);
+            string said = Output.ToString().Substring(before);
+            Assert.DoesNotContain("error:", said);
+        }
+
+        protected static GameObject Find(string name)
+        {
+            return Engine.SceneObjects.First(go => go.name == name);
         }
 
         protected static void Frames(int n)

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Host
+{
+    public static class GamePlayScene
+    {
+        public static void Build()
+        {
+        }
+    }
+}
