@@ -12,7 +12,8 @@ namespace Host
 {
     // The player's side: each command is what a touch, a key or a look at the screen would do.
     //   tap Type.Method [args]     a UI button: that public method on the active component of that type (or a static
-    //                              one); on an object's name, that GameObject's method (SetActive)
+    //                              one); on an object's name, that GameObject's method (SetActive) or its
+    //                              components' (a Button's Press)
     //   set Type.field[.field] v   a value a touch would set (a joystick axis, a slider)
     //   key KeyCode down|up        a key;   move Object x,y,z   the player's own movement
     //   wait seconds               runs frames;   show [Type]   the screen, or a component's public fields
@@ -108,15 +109,26 @@ namespace Host
             int argCount = words.Count - 2;
             Type type = FindType(owner);
             object instance = null;
+            MethodInfo method = null;
             if (type == null)
             {
-                instance = FindObject(owner);
-                if (instance == null)
+                GameObject go = FindObject(owner);
+                if (go == null)
                     throw new InvalidOperationException("no type or object named " + owner);
+                // The GameObject's own method, else one of its components' (a Button's Press).
+                foreach (object candidate in new object[] { go }.Concat(go.GetComponents<Component>()))
+                {
+                    method = Method(candidate.GetType(), methodName, argCount);
+                    if (method != null)
+                    {
+                        instance = candidate;
+                        break;
+                    }
+                }
                 type = typeof(GameObject);
             }
-            MethodInfo method = type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
-                .FirstOrDefault(m => m.Name == methodName && m.GetParameters().Length == argCount);
+            else
+                method = Method(type, methodName, argCount);
             if (method == null)
                 throw new InvalidOperationException("no public " + owner + "." + methodName + " taking " + argCount + " argument(s)");
             if (!method.IsStatic && instance == null)
@@ -124,6 +136,12 @@ namespace Host
             ParameterInfo[] ps = method.GetParameters();
             object[] args = ps.Select((p, i) => Parse(words[i + 2], p.ParameterType)).ToArray();
             method.Invoke(instance, args);
+        }
+
+        static MethodInfo Method(Type type, string name, int argCount)
+        {
+            return type.GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.Static)
+                .FirstOrDefault(m => m.Name == name && m.GetParameters().Length == argCount);
         }
 
         static void Set(List<string> words)

@@ -100,6 +100,43 @@ namespace Host
 
             CheckDailyBonuns check = Make.Obj("DailyBonusChecker").AddComponent<CheckDailyBonuns>();
             check.DailyBonus = dailyBonus;
+
+            ReadData games = Make.Ui("MoreGamesList", canvas).AddComponent<ReadData>();
+            games.StoreName = ReadData.Store.Gamebook;
+            games.URL = "Data/MoreGames/games.xml";
+            games.MoreGamesPanel = new Button[3];
+            for (int i = 0; i < 3; i++)
+                games.MoreGamesPanel[i] = Make.Btn("Game" + (i + 1), moreGames);
+            LevelStages(canvas, loading);
+        }
+
+        static void LevelStages(GameObject canvas, GameObject loading)
+        {
+            GameObject panel = Make.Ui("LevelStagesPanel", canvas, false);
+            LevelUIController stages = panel.AddComponent<LevelUIController>();
+            stages.loadingPanel = loading;
+            stages.StoreUI = Find(canvas, "StorePanel");
+            stages.stagesArray = new GameObject[5];
+            for (int i = 0; i < 5; i++)
+                stages.stagesArray[i] = Make.Img("Lock", Make.Btn("Stage" + (i + 1), panel).gameObject).gameObject;
+
+            LevelScroller scroller = Make.Ui("LevelPages", panel).AddComponent<LevelScroller>();
+            scroller.ContentList = new RectTransform[5];
+            for (int i = 0; i < 5; i++)
+            {
+                scroller.ContentList[i] = (RectTransform)Make.Ui("Page" + (i + 1), scroller.gameObject).transform;
+                scroller.ContentList[i].localPosition = new Vector3(300 * i - 300, 0, 0);
+            }
+            scroller.MoveLeft = new[] { new Vector3(-300, 0, 0), new Vector3(0, 0, 0), new Vector3(300, 0, 0), new Vector3(600, 0, 0), new Vector3(900, 0, 0) };
+            scroller.MoveOut = new Vector3(-900, 0, 0);
+            scroller.Scale1 = new Vector3(0.8f, 0.8f, 1);
+            scroller.scale2 = Vector3.one;
+            scroller.scale3 = new Vector3(0.8f, 0.8f, 1);
+        }
+
+        static GameObject Find(GameObject parent, string name)
+        {
+            return parent.transform.Find(name).gameObject;
         }
 
         static GameObject PopUpPrefab()

@@ -10,9 +10,13 @@ namespace Host
     {
         public static int Main(string[] args)
         {
+            // A player runs in its own folder, where its data files are; the prefs stay where the host was started.
+            if (Environment.GetEnvironmentVariable("PLAYERPREFS_PATH") == null)
+                Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetFullPath("playerprefs.txt"));
+            TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
+            Environment.CurrentDirectory = AppContext.BaseDirectory;
             Engine.LoadPrefs();
             Start();
-            TextReader input = args.Length > 0 ? File.OpenText(args[0]) : Console.In;
             bool echo = args.Length > 0 || Console.IsInputRedirected;
             string line;
             while (!Engine.QuitRequested && (line = input.ReadLine()) != null)
