@@ -140,6 +140,7 @@ public class UIManager : MonoBehaviour
         {
             return;
         }
+        Timer();
 
         if (Input.GetKey(KeyCode.F))
         {
@@ -310,6 +311,7 @@ public class UIManager : MonoBehaviour
     public void setLevel(LevelProperties Lvl)
     {
         LevelsDetails = Lvl;
+        totalTime = timerCounter = Lvl.getLevelTime();
         StartCoroutine(findVehicleController());
         IsGameStart = true;
         LevelsDetails.setActiveEndPoint(false);

@@ -139,7 +139,7 @@ namespace Host
             return parent.transform.Find(name).gameObject;
         }
 
-        static GameObject PopUpPrefab()
+        public static GameObject PopUpPrefab()
         {
             GameObject popUp = Make.Prefab("PopUp", true);
             Make.Source(popUp, null);

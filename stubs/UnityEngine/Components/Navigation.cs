@@ -1,5 +1,5 @@
 // Stand-in for Unity's navigation (NavMeshAgent, NavMeshPath, NavMeshHit, NavMesh): the whole world is
-// walkable, so every path is the straight line to the destination.
+// walkable and flat, so every path is the straight line to the destination, walked at the agent's own height.
 namespace UnityEngine
 {
     public enum NavMeshPathStatus
@@ -66,7 +66,7 @@ namespace UnityEngine
 
         public float remainingDistance
         {
-            get { return hasPath ? Vector3.Distance(transform.position, destination) : 0f; }
+            get { return hasPath ? Flat(destination - transform.position).magnitude : 0f; }
         }
 
         public bool SetDestination(Vector3 target)
@@ -98,6 +98,11 @@ namespace UnityEngine
         }
 
         // Walks straight toward the destination at speed, arriving exactly, and faces the way it walks.
+        static Vector3 Flat(Vector3 v)
+        {
+            return new Vector3(v.x, 0f, v.z);
+        }
+
         internal override void EngineUpdate()
         {
             if (!hasPath || isStopped)
@@ -106,7 +111,7 @@ namespace UnityEngine
                 return;
             }
             Vector3 position = transform.position;
-            Vector3 offset = destination - position;
+            Vector3 offset = Flat(destination - position);
             float distance = offset.magnitude;
             float step = speed * Time.deltaTime;
             if (distance <= 0f || step <= 0f)
@@ -115,7 +120,7 @@ namespace UnityEngine
                 return;
             }
             Vector3 direction = offset / distance;
-            transform.position = distance <= step ? destination : position + direction * step;
+            transform.position = position + direction * Mathf.Min(step, distance);
             velocity = direction * speed;
 
             Vector3 flat = new Vector3(direction.x, 0f, direction.z);
