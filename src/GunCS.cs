@@ -202,9 +202,12 @@ public class GunCS : MonoBehaviour
 			print ("Shot Interval : "+ lastShotTime);
 			lastShotTime = Time.time;
 
-			// Unlimited ammo skips the count check.
+			// Unlimited ammo neither needs nor uses up a bullet.
 			if ( this.unlimitedAmmo ||  this.bulletCount > 0)
 			{
+				if ( !this.unlimitedAmmo )
+					this.bulletCount--;
+
 				if ( this.shotParticles != null )
 				{
 					shotParticles.Play();

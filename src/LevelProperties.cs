@@ -275,7 +275,7 @@ public class LevelProperties : MonoBehaviour
         {
             if (FighterEnemies[count_outer].Count > 0){
                                 
-                GameObject enemy = Instantiate(Fighter_Enemy_Prefab, new Vector3(enemySP.position.x + UnityEngine.Random.Range(1.0f,4.0f), enemySP.position.y, enemySP.position.z + UnityEngine.Random.Range(1.0f, 4.0f)), Quaternion.Euler(UnityEngine.Random.Range(0, 360), 0, UnityEngine.Random.Range(0, 360))) as GameObject;
+                GameObject enemy = Instantiate(Fighter_Enemy_Prefab, new Vector3(enemySP.position.x + UnityEngine.Random.Range(1.0f,4.0f), enemySP.position.y, enemySP.position.z + UnityEngine.Random.Range(1.0f, 4.0f)), Quaternion.Euler(0, UnityEngine.Random.Range(0, 360), 0)) as GameObject;
                 enemy.name = "Danger Enemy";
 
                 if (StartingControls == MyTypeOfPlayer.Fighter || isTutorialLevel)
@@ -434,7 +434,7 @@ public class LevelProperties : MonoBehaviour
             {
                 Debug.Log("Spawn danger enemy : " + counter);
 
-                GameObject enemy = Instantiate(Fighter_Enemy_Prefab, new Vector3(randomDirection.x, randomDirection.y, randomDirection.z), Quaternion.Euler(UnityEngine.Random.Range(0, 360), 0, UnityEngine.Random.Range(0, 360))) as GameObject;
+                GameObject enemy = Instantiate(Fighter_Enemy_Prefab, new Vector3(randomDirection.x, randomDirection.y, randomDirection.z), Quaternion.Euler(0, UnityEngine.Random.Range(0, 360), 0)) as GameObject;
                 enemy.name = "Normal Human";
                 SetEnemyBehaviour(enemy, dangerEnemyFighter[counter].EnemyFighterType , 0);
 

@@ -352,6 +352,10 @@ namespace Host
             pc.characterController = f.AddComponent<CharacterController>();
             pc.characterController.center = new Vector3(0, 1, 0);
             pc.gun = Gun(f, bullet);
+            pc.gun.BombPrefab = Make.Prefab("Bomb");
+            pc.gun.BombPrefab.AddComponent<Rigidbody>();
+            Make.Collider<SphereCollider>(pc.gun.BombPrefab, new Vector3(0.2f, 0, 0));
+            pc.gun.bombThrowSound = Make.Clip("bomb_throw");
             Melee(f, hitFx, hits, out pc.RightHandCollider, out pc.LeftHandCollider, out pc.RightFootCollider, out pc.LeftFootCollider,
                 out pc.BatCollider);
             f.AddComponent<Detection>().PickUpSound = Make.Clip("pickup");

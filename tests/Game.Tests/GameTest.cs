@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -78,6 +79,32 @@ namespace Game.Tests
         protected static T Add<T>(string name) where T : Component
         {
             return new GameObject(name).AddComponent<T>();
+        }
+
+        // The player picks a mission and level in the menu, and the game scene opens; the tutorial step is dismissed.
+        protected void Play(int mission, int level, bool dismissTutorial = true)
+        {
+            StartGame();
+            Run("tap MissionSelectionPanel.SetActive true");
+            Run("wait 0.02");
+            Run("tap MissionSelectionUIController.MissionClicked " + mission);
+            Singleton<GameController>.Instance.SelectedLevel = level;
+            Run("tap MissionSelectionUIController.ContinuePressed");
+            Run("wait 0.2");
+            Assert.Equal("GamePlayScene", Engine.ActiveSceneName);
+            Run("wait 0.1");
+            if (dismissTutorial)
+                Run("tap UIManager.continueTutorial");
+        }
+
+        protected static PlayerInputCtrl PlayerInput
+        {
+            get { return UnityEngine.Object.FindObjectOfType<PlayerInputCtrl>(); }
+        }
+
+        protected static PlayerCtrl Fighter
+        {
+            get { return UnityEngine.Object.FindObjectOfType<PlayerCtrl>(); }
         }
     }
 }

@@ -9,32 +9,6 @@ namespace Game.Tests
     // GamePlayScene: level start and timer, fighter control, fighter/vehicle switch, rope swing, Verlet rope, loading.
     public class GameplayTests : GameTest
     {
-        // The player picks a mission and level in the menu, and the game scene opens; the tutorial step is dismissed.
-        protected void Play(int mission, int level, bool dismissTutorial = true)
-        {
-            StartGame();
-            Run("tap MissionSelectionPanel.SetActive true");
-            Run("wait 0.02");
-            Run("tap MissionSelectionUIController.MissionClicked " + mission);
-            Singleton<GameController>.Instance.SelectedLevel = level;
-            Run("tap MissionSelectionUIController.ContinuePressed");
-            Run("wait 0.2");
-            Assert.Equal("GamePlayScene", Engine.ActiveSceneName);
-            Run("wait 0.1");
-            if (dismissTutorial)
-                Run("tap UIManager.continueTutorial");
-        }
-
-        protected static PlayerInputCtrl Input
-        {
-            get { return Object.FindObjectOfType<PlayerInputCtrl>(); }
-        }
-
-        protected static PlayerCtrl Fighter
-        {
-            get { return Object.FindObjectOfType<PlayerCtrl>(); }
-        }
-
         [Fact]
         public void LevelStartsAsConfiguredAndItsTimerRunsOut()
         {
@@ -47,7 +21,7 @@ namespace Game.Tests
             Assert.Equal(0f, Time.timeScale);
             Run("tap UIManager.continueTutorial");
 
-            Assert.Equal(PlayerInputCtrl.CTRL.Vehicle, Input.PlayerType);
+            Assert.Equal(PlayerInputCtrl.CTRL.Vehicle, PlayerInput.PlayerType);
             Assert.Null(Fighter);
             Assert.Equal("Player Vehicle", Object.FindObjectOfType<PlayerController>().name);
             LevelProperties level = Object.FindObjectOfType<LevelProperties>();
@@ -91,7 +65,7 @@ namespace Game.Tests
 
             Run("tap PlayerInputCtrl.punch true");
             Assert.True(anim.GetBool("Punch"));
-            Assert.False(Input.JoyStick.axisY.enable);
+            Assert.False(PlayerInput.JoyStick.axisY.enable);
             Run("set ETCJoystick.axisY.axisValue 0.5");
             Run("wait 0.3");
             Assert.False(anim.GetBool("Melee"));
@@ -122,13 +96,13 @@ namespace Game.Tests
             Assert.False(Fighter.CombatMode);
 
             Run("tap PlayerInputCtrl.switchMyWeapon");
-            Assert.Equal(1, Input.ShootTypeIndex);
+            Assert.Equal(1, PlayerInput.ShootTypeIndex);
             Run("tap PlayerInputCtrl.switchMyWeapon");
-            Assert.Equal(0, Input.ShootTypeIndex);
+            Assert.Equal(0, PlayerInput.ShootTypeIndex);
             PlayerPrefs.SetInt("GetGunWeapon", 1);
             Run("tap PlayerInputCtrl.switchMyWeapon");
             Run("tap PlayerInputCtrl.switchMyWeapon");
-            Assert.Equal(2, Input.ShootTypeIndex);
+            Assert.Equal(2, PlayerInput.ShootTypeIndex);
             Assert.Equal(2f, Fighter.myAnim.GetFloat("ShootType"));
 
             Run("move \"Fighter Player\" 2.5,0,3");
@@ -159,10 +133,10 @@ namespace Game.Tests
             Run("wait 0.1");
             Run("tap PlayerInputCtrl.ChangePlayerCTRL");
             Run("wait 0.02");
-            Assert.Equal(1f, Input.CGPleasewait.alpha);
+            Assert.Equal(1f, PlayerInput.CGPleasewait.alpha);
             Run("wait 0.1");
             Assert.Null(Fighter);
-            Assert.Equal(PlayerInputCtrl.CTRL.Vehicle, Input.PlayerType);
+            Assert.Equal(PlayerInputCtrl.CTRL.Vehicle, PlayerInput.PlayerType);
             Assert.True(Find("VehicleUI").activeSelf);
             Assert.True(Object.FindObjectOfType<PlayerController>().rccCarController.canControl);
             Assert.True(Object.FindObjectOfType<RCCCarCamera>().attached);
@@ -171,7 +145,7 @@ namespace Game.Tests
 
             Run("tap PlayerInputCtrl.ChangePlayerCTRL");
             Run("wait 0.1");
-            Assert.Equal(PlayerInputCtrl.CTRL.Fighter, Input.PlayerType);
+            Assert.Equal(PlayerInputCtrl.CTRL.Fighter, PlayerInput.PlayerType);
             Assert.Equal(Object.FindObjectOfType<PlayerVehicleSpawnPoint>().getPosition(), Fighter.transform.position);
             Assert.True(Find("FighterUI").activeSelf);
         }
