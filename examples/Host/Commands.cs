@@ -14,7 +14,8 @@ namespace Host
     //   tap Type.Method [args]     a UI button: that public method on the active component of that type (or a static
     //                              one); on an object's name, that GameObject's method (SetActive) or its
     //                              components' (a Button's Press)
-    //   set Type.field[.field] v   a value a touch would set (a joystick axis, a slider)
+    //   set Type.field[.field] v   a value a touch would set (a joystick axis, a slider); set "Input.Mouse X" v
+    //                              sets an input axis
     //   key KeyCode down|up        a key;   move Object x,y,z   the player's own movement
     //   wait seconds               runs frames;   show [Type]   the screen, or a component's public fields
     //   prefs, load Scene, quit
@@ -147,6 +148,11 @@ namespace Host
         static void Set(List<string> words)
         {
             string[] path = words[1].Split('.');
+            if (path[0] == "Input")
+            {
+                Engine.SetAxis(words[1].Substring(6), float.Parse(words[2], inv));
+                return;
+            }
             Type type = FindType(path[0]);
             object current = type != null ? Target(type, path[0]) : FindObject(path[0]);
             if (current == null)

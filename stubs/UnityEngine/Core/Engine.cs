@@ -132,11 +132,6 @@ namespace UnityEngine
             Input.SetKey(key, pressed);
         }
 
-        public static void SetMouseButton(int button, bool pressed)
-        {
-            Input.SetMouseButton(button, pressed);
-        }
-
         public static void SetAxis(string axisName, float value)
         {
             Input.SetAxis(axisName, value);

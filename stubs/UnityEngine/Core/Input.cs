@@ -1,4 +1,5 @@
-// Stand-in for Unity's Input: keys, mouse buttons and axes that the host sets through Engine.SetKey/SetMouseButton/SetAxis.
+// Stand-in for Unity's Input: keys (mouse buttons are Mouse0..Mouse2) and axes that the host sets through
+// Engine.SetKey and Engine.SetAxis.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -9,7 +10,6 @@ namespace UnityEngine
         static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> up = new HashSet<KeyCode>();
-        static readonly bool[] mouse = new bool[3];
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static Vector3 mousePosition;
@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public static bool GetMouseButton(int button)
         {
-            return button >= 0 && button < mouse.Length && mouse[button];
+            return held.Contains(KeyCode.Mouse0 + button);
         }
 
         public static float GetAxis(string axisName)
@@ -46,11 +46,6 @@ namespace UnityEngine
                 requested.Add(key);
             else
                 requested.Remove(key);
-        }
-
-        internal static void SetMouseButton(int button, bool pressed)
-        {
-            mouse[button] = pressed;
         }
 
         internal static void SetAxis(string axisName, float value)
@@ -79,8 +74,6 @@ namespace UnityEngine
             held.Clear();
             down.Clear();
             up.Clear();
-            for (int i = 0; i < mouse.Length; i++)
-                mouse[i] = false;
             axes.Clear();
             mousePosition = Vector3.zero;
         }
