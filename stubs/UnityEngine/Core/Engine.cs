@@ -103,15 +103,6 @@ namespace UnityEngine
             get { return LiveObjects(); }
         }
 
-        public static GameObject Prefab(string name, params Type[] components)
-        {
-            GameObject go = new GameObject(name);
-            go.assetRoot = true;
-            foreach (Type t in components)
-                go.AddComponent(t);
-            return go;
-        }
-
         public static void MakePrefab(GameObject go)
         {
             go.assetRoot = true;
