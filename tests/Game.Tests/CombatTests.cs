@@ -140,7 +140,7 @@ namespace Game.Tests
             Assert.Equal(0.7f, Bar(all[2]), 3);
             all[2].Damage(80);
             Assert.Single(Engine.SceneObjects, go => go.name.StartsWith("MoneyGift +"));
-            Assert.Equal("1/3", Find("TargetStatus").GetComponent<Text>().text);
+            Assert.Equal("1/3", Label("TargetStatus"));
             Run("wait 2.1");
             Assert.Equal(2, Gangsters.Length);
         }
@@ -177,7 +177,7 @@ namespace Game.Tests
             Assert.Null(hood.transform.parent);
             Assert.Equal(100, Find("MoneyGift(Clone)").transform.Find("MoneyStack").GetComponent<MoneyPack>().SpecificCarCash);
             Assert.True(g.Alerted);
-            Assert.Equal("1/4", Find("TargetStatus").GetComponent<Text>().text);
+            Assert.Equal("1/4", Label("TargetStatus"));
         }
 
         [Fact]

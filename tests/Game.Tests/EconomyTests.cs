@@ -10,11 +10,6 @@ namespace Game.Tests
     // Main menu economy: daily bonus, daily spin, shops, mission selection, store and the SDKs, through MainMenuScene.
     public class EconomyTests : GameTest
     {
-        static string Label(string name)
-        {
-            return Find(name).GetComponent<Text>().text;
-        }
-
         static GenericPopUp PopUp()
         {
             return UnityEngine.Object.FindObjectOfType<GenericPopUp>();

@@ -8,11 +8,6 @@ namespace Game.Tests
     // Level flow in GamePlayScene: HUD and pickups, pause and tutorial, level complete, game over, race positions.
     public class FlowTests : GameTest
     {
-        static string Label(string name)
-        {
-            return Find(name).GetComponent<Text>().text;
-        }
-
         static void KillAllGangsters()
         {
             foreach (Gangster g in Object.FindObjectsOfType<Gangster>())

@@ -70,6 +70,11 @@ namespace Game.Tests
             return Engine.SceneObjects.First(go => go.name == name);
         }
 
+        protected static string Label(string name)
+        {
+            return Find(name).GetComponent<Text>().text;
+        }
+
         protected static void Frames(int n)
         {
             for (int i = 0; i < n; i++)

@@ -29,17 +29,17 @@ namespace Game.Tests
             Assert.Equal(new[] { EnemyController.EnemyType.EnemyWithCar, EnemyController.EnemyType.EnemyWithGun }, cars.Select(c => c.selectedType));
             Assert.Equal(level.VehicleEnemies[0].path.waypoints[0].position.z, cars[0].transform.position.z, 0);
             Assert.Equal(2, Object.FindObjectsOfType<Gangster>().Length);
-            Assert.Equal("0/4", Find("TargetStatus").GetComponent<Text>().text);
+            Assert.Equal("0/4", Label("TargetStatus"));
 
-            string before = Find("Timer").GetComponent<Text>().text;
+            string before = Label("Timer");
             Run("wait 2");
-            Assert.Equal("00h 04m 27s", Find("Timer").GetComponent<Text>().text);
-            Assert.NotEqual(before, Find("Timer").GetComponent<Text>().text);
+            Assert.Equal("00h 04m 27s", Label("Timer"));
+            Assert.NotEqual(before, Label("Timer"));
             Assert.InRange(Find("TimerBar").GetComponent<Image>().fillAmount, 0.98f, 0.995f);
 
             Run("set UIManager.timerCounter 0.1");
             Run("wait 0.2");
-            Assert.Equal("00h 00m 00s", Find("Timer").GetComponent<Text>().text);
+            Assert.Equal("00h 00m 00s", Label("Timer"));
             Run("wait 3");
             Assert.NotNull(Object.FindObjectOfType<GameOverUI>());
         }

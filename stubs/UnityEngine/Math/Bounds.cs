@@ -76,13 +76,6 @@ namespace UnityEngine
             return (ClosestPoint(point) - point).sqrMagnitude;
         }
 
-        public void Encapsulate(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            SetMinMax(new Vector3(Math.Min(lo.x, point.x), Math.Min(lo.y, point.y), Math.Min(lo.z, point.z)),
-                new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
-        }
-
         // Slab test; a ray that starts inside hits at distance 0.
         public bool IntersectRay(Ray ray, out float distance)
         {
