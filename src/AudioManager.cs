@@ -12,12 +12,11 @@ public class AudioManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// Sound plays only when the "SoundEffect" pref is not 1. A missing key reads as 0, so sound is
-    /// on by default.
+    /// Sound plays only when the settings' sound is on, which it is by default.
     /// </summary>
     public void Play(string name)
     {
-        if(PlayerPrefs.GetInt("SoundEffect") == 1)
+        if(!Constants.isSoundOn())
             return;
 
         // Unknown names play nothing. A found clip replaces whatever the single source was

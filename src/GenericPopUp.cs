@@ -12,8 +12,7 @@ public class GenericPopUp : MonoBehaviour {
         }                
         void Sound(AudioClip aud)
         {
-            // Sound plays only when the stored string is exactly "True"; a missing key gives none.
-            if (PlayerPrefs.GetString("Sounds").Equals("True"))
+            if (Constants.isSoundOn())
             {
                 gameObject.GetComponent<AudioSource>().PlayOneShot(aud);
             }
@@ -56,6 +55,7 @@ public class GenericPopUp : MonoBehaviour {
                 int pack = int.Parse(action.Substring("MissilePack".Length));
                 Constants.SetTotalCash(-missileScreen.missilePackList[pack]);
                 Constants.SetTotalMissile(missileScreen.missilePackSize[pack]);
+                FindObjectOfType<TopBarUI>().TotalCashUI();
             }
             else if(action.Equals("StoreButton"))
             {
@@ -67,7 +67,7 @@ public class GenericPopUp : MonoBehaviour {
             }
             else if(action.Equals("playSpin"))
             {
-                FindObjectOfType<DailySpinUIController>().checkAndSpin();
+                FindObjectOfType<DailySpinUIController>().ButtonPressed("buySpin");
             }
            
             closePopUp();

@@ -211,6 +211,7 @@ public class UIManager : MonoBehaviour
                 if (Constants.GetTotalMissile() > 0)
                 {
                     playerWeaponLauncher[1].Shoot();
+                    Constants.SetTotalMissile(-1);
                 }
                 MissileCountUI();
             }
@@ -265,9 +266,9 @@ public class UIManager : MonoBehaviour
         if (cSelect == 0)
             ButtonsControl();
         else if(cSelect == 1)
-            SteeringControl();
-        else
             TiltControl();
+        else
+            SteeringControl();
     }
 
     void ButtonsControl()
@@ -279,13 +280,13 @@ public class UIManager : MonoBehaviour
     void SteeringControl()
     {
         SetValues(false, true);
-        PlayerPrefs.SetInt("WhichCarControlSelect", 1);
+        PlayerPrefs.SetInt("WhichCarControlSelect", 2);
     }
   
     void TiltControl()
     {
         SetValues(true, false);
-        PlayerPrefs.SetInt("WhichCarControlSelect", 2);
+        PlayerPrefs.SetInt("WhichCarControlSelect", 1);
     }
 
     void SetValues(bool tilt, bool steering)

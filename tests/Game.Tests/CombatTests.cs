@@ -274,9 +274,14 @@ namespace Game.Tests
         [Fact]
         public void PlayerVehicleResetsFiresAndSwitchesControls()
         {
+            StartGame();
+            Run("tap MainMenuUiController.settingPressed");
+            Run("wait 1");
+            Run("tap OptionsUIController.RightArrowClick");
             Play(1, 3);
             Run("wait 2");
             PlayerController car = Object.FindObjectOfType<PlayerController>();
+            Assert.True(car.rccCarController.useAccelerometerForSteer && !car.rccCarController.steeringWheelControl);
             Run("move \"Player Vehicle\" 0,0,75");
             Run("wait 0.04");
             Run("move \"Player Vehicle\" 50,0,50");
@@ -292,14 +297,15 @@ namespace Game.Tests
             Run("wait 0.02");
             Run("key G up");
             Assert.Equal(1, car.weaponLauncher[1].shotCount);
-            PlayerPrefs.SetInt("TotalMissile", 0);
-            Run("tap UIManager.MissileBtn");
-            Assert.Equal(1, car.weaponLauncher[1].shotCount);
+            Assert.Equal(2, Constants.GetTotalMissile());
+            for (int i = 0; i < 3; i++)
+                Run("tap UIManager.MissileBtn");
+            Assert.Equal(3, car.weaponLauncher[1].shotCount);
+            Assert.Equal(0, Constants.GetTotalMissile());
+            Assert.Equal("0", Label("MissileCount"));
 
             Run("tap UIManager.ControlSwitchingBtnClicked");
             Assert.True(car.rccCarController.steeringWheelControl && !car.rccCarController.useAccelerometerForSteer);
-            Run("tap UIManager.ControlSwitchingBtnClicked");
-            Assert.True(car.rccCarController.useAccelerometerForSteer && !car.rccCarController.steeringWheelControl);
             Run("tap UIManager.ControlSwitchingBtnClicked");
             Assert.False(car.rccCarController.useAccelerometerForSteer || car.rccCarController.steeringWheelControl);
             Assert.Equal(0, PlayerPrefs.GetInt("WhichCarControlSelect"));

@@ -89,6 +89,14 @@ namespace Game.Tests
             Assert.True(Find("BuyPanel").activeSelf);
             Assert.False(Find("FreeSpinPanel").activeSelf);
             Assert.Equal("23", Label("Hours"));
+
+            string lastSpin = PlayerPrefs.GetString("LastSpin");
+            PlayerPrefs.SetInt("TotalCash", 100);
+            Run("tap DailySpinUIController.PurchaseSpingByPlay");
+            Confirm();
+            Run("wait 3.5");
+            Run("tap DailySpinUIController.rewardOK");
+            Assert.Equal(lastSpin, PlayerPrefs.GetString("LastSpin"));
         }
 
         [Fact]
@@ -164,6 +172,7 @@ namespace Game.Tests
             Confirm();
             Assert.Equal(50, Constants.GetTotalCash());
             Assert.Equal(3 + 15, Constants.GetTotalMissile());
+            Assert.Equal("50", Label("TotalCash"));
 
             Run("tap MissileScreenUI.BackBtn");
             Run("wait 1");

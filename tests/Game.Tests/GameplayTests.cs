@@ -172,6 +172,19 @@ namespace Game.Tests
             Vector3 start = Fighter.transform.position;
             Run("wait 1");
             Assert.NotEqual(start, Fighter.transform.position);
+
+            Run("wait 4");
+            Assert.InRange(Vector3.Distance(PlayerCtrl.targetPosition, Fighter.transform.position), 0f, 0.1f);
+            Assert.Equal(State.Normal, Object.FindObjectOfType<FlyingManager>().state);
+            Assert.False(ray.line.enabled || RopeController.isRopeCreated || PlayerInputCtrl.isRope);
+            Assert.True(Find("FighterUI").activeSelf);
+
+            PlayerPrefs.SetInt("sound", 1);
+            Find("FighterCamera").transform.rotation = Quaternion.Euler(0, -38, 0);
+            Run("tap PlayerInputCtrl.CreateRope true");
+            Run("wait 0.02");
+            Assert.Equal(State.Flying, Object.FindObjectOfType<FlyingManager>().state);
+            Assert.Single(Find("PlayerInputCtrl").GetComponent<AudioSource>().played, c => c.name == "rope");
         }
 
         [Fact]

@@ -92,7 +92,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void MusicAndClicksFollowTheirSettings()
+        public void MusicClicksAndPopupsFollowTheirSettings()
         {
             PlayerPrefs.SetInt("music", 1);
             PlayerPrefs.SetInt("sound", 1);
@@ -101,6 +101,10 @@ namespace Game.Tests
             Assert.False(menu.isPlaying);
             Run("tap MainMenuUiController.SpinPressed");
             Assert.DoesNotContain(menu.played, c => c.name == "button_click");
+            Run("wait 1");
+            Run("tap DailySpinUIController.ButtonPressed buySpin");
+            Run("wait 0.02");
+            Assert.Empty(Object.FindObjectOfType<GenericPopUp>().GetComponent<AudioSource>().played);
 
             Clean();
             StartGame();
@@ -108,6 +112,10 @@ namespace Game.Tests
             Assert.True(menu.isPlaying);
             Run("tap MainMenuUiController.SpinPressed");
             Assert.Contains(menu.played, c => c.name == "button_click");
+            Run("wait 1");
+            Run("tap DailySpinUIController.ButtonPressed buySpin");
+            Run("wait 0.02");
+            Assert.Contains(Object.FindObjectOfType<GenericPopUp>().GetComponent<AudioSource>().played, c => c.name == "popup_open");
         }
     }
 }
