@@ -14,10 +14,11 @@ namespace Host
     //   tap Type.Method [args]     a UI button: that public method on the active component of that type (or a static
     //                              one); on an object's name, that GameObject's method (SetActive) or its
     //                              components' (a Button's Press)
-    //   set Type.field[.field] v   a value a touch would set (a joystick axis, a slider); set "Input.Mouse X" v
-    //                              sets an input axis
+    //   set Type.field[.field] v   a value a touch would set (a joystick axis, a slider), or a static field;
+    //                              set "Input.Mouse X" v sets an input axis
     //   key KeyCode down|up        a key;   move Object x,y,z   the player's own movement
-    //   wait seconds               runs frames;   show [Type]   the screen, or a component's public fields
+    //   wait seconds               runs frames;   show [Type|Object]   the screen, a component's public fields and
+    //                              properties, or an object's place and its components' fields and properties
     //   prefs, load Scene, quit
     // Names with spaces go in double quotes.
     public static class Commands
@@ -154,6 +155,12 @@ namespace Host
                 return;
             }
             Type type = FindType(path[0]);
+            FieldInfo shared = type == null ? null : type.GetField(path[1], BindingFlags.Public | BindingFlags.Static);
+            if (shared != null && path.Length == 2)
+            {
+                shared.SetValue(null, Parse(words[2], shared.FieldType));
+                return;
+            }
             object current = type != null ? Target(type, path[0]) : FindObject(path[0]);
             if (current == null)
                 throw new InvalidOperationException("no type or object named " + path[0]);
@@ -224,12 +231,22 @@ namespace Host
             if (typeName != null)
             {
                 Type type = FindType(typeName);
-                if (type == null)
-                    throw new InvalidOperationException("no type named " + typeName);
-                object target = Target(type, typeName);
-                Console.WriteLine(typeName + " on " + ((Component)target).gameObject.name + ":");
-                foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
-                    Console.WriteLine("  " + f.Name + " = " + Describe(f.GetValue(target)));
+                if (type != null)
+                {
+                    object target = Target(type, typeName);
+                    Console.WriteLine(typeName + " on " + ((Component)target).gameObject.name + ":");
+                    ShowMembers(target, "  ");
+                    return;
+                }
+                GameObject go = FindObject(typeName);
+                if (go == null)
+                    throw new InvalidOperationException("no type or object named " + typeName);
+                Console.WriteLine(go.name + " at " + Describe(go.transform.position) + ", rotation " + Describe(go.transform.eulerAngles) + ":");
+                foreach (Component c in go.GetComponents<Component>().Where(c => !(c is Transform)))
+                {
+                    Console.WriteLine("  " + c.GetType().Name + ":");
+                    ShowMembers(c, "    ");
+                }
                 return;
             }
             Console.WriteLine("Scene: " + Engine.ActiveSceneName + "   time " + Time.time.ToString("0.00", inv) + " s, timeScale " + Time.timeScale.ToString(inv));
@@ -245,6 +262,19 @@ namespace Host
             }
         }
 
+        // Public fields and properties, without the ones every component has. A renderer's material(s) would make its
+        // own copies when read; its sharedMaterial(s) show the same.
+        static void ShowMembers(object target, string indent)
+        {
+            Type type = target.GetType();
+            foreach (FieldInfo f in type.GetFields(BindingFlags.Public | BindingFlags.Instance))
+                Console.WriteLine(indent + f.Name + " = " + Describe(f.GetValue(target)));
+            foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
+                if (p.CanRead && p.GetIndexParameters().Length == 0 && p.DeclaringType != typeof(Component)
+                    && p.DeclaringType != typeof(UnityEngine.Object) && !(target is Renderer && p.Name.StartsWith("material")))
+                    Console.WriteLine(indent + p.Name + " = " + Describe(p.GetValue(target)));
+        }
+
         static void ShowTree(Transform t, int depth)
         {
             Console.WriteLine(new string(' ', depth * 2) + t.name);
@@ -257,6 +287,8 @@ namespace Host
         {
             if (value == null)
                 return "null";
+            if (value is Material m && m)
+                return m.name + " " + m.color;
             if (value is UnityEngine.Object o)
                 return o ? o.name : "null (destroyed)";
             if (value is string s)

@@ -40,6 +40,9 @@ namespace Host
             GameObject money = MoneyPrefab();
             BulletCS pBullet = Bullet("PlayerBullet", "PBullet", hitFx), eBullet = Bullet("EnemyBullet", "EBullet", hitFx);
             BulletCS pMissile = Bullet("PlayerMissile", "PBullet", hitFx), eMissile = Bullet("EnemyMissile", "EBullet", hitFx);
+            // What moves a bullet in its prefab: a forward push (missiles get their speed from the launcher).
+            pBullet.gameObject.AddComponent<ConstantForce>().relativeForce = eBullet.gameObject.AddComponent<ConstantForce>().relativeForce =
+                new Vector3(0, 0, 50);
             GameObject fighter = FighterPrefab(pBullet, hitFx, hits, markers[2]);
             GameObject[] vehicles = new GameObject[5];
             for (int i = 0; i < 5; i++)

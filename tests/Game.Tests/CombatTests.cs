@@ -75,27 +75,27 @@ namespace Game.Tests
         public void BulletsHurtTheOtherSidePassDetectionAndExpire()
         {
             Play(1, 1);
-            Gangster g = Hold(Gangsters[0], new Vector3(10, 0, 10));
+            Gangster g = Hold(Gangsters[0], Fighter.transform.position + Fighter.transform.forward * 10);
             BulletCS pBullet = Fighter.gun.Weapons[1]._BulletPrefab, eBullet = g.Gun.Weapons[1]._BulletPrefab;
 
-            Object.Instantiate(pBullet, new Vector3(11.5f, 1.4f, 10), Quaternion.identity);
-            Run("wait 0.04");
-            Assert.Equal(1, Count("PlayerBullet(Clone)"));
-            Object.Instantiate(pBullet, new Vector3(10, 1.4f, 10), Quaternion.identity);
-            Run("wait 0.04");
+            Run("tap GunCS.SelectWeapon 1");
+            Run("tap GunCS.FireBullet");
+            Run("wait 0.3");
+            Assert.Equal(1, Count("PBullet"));
+            Run("wait 0.5");
             Assert.Equal(90, g.totalHealth);
             Assert.Equal(0.9f, Bar(g), 3);
             Assert.Equal(1, Count("BulletEffect"));
             Run("wait 1");
             Assert.Equal(0, Count("BulletEffect"));
 
-            Object.Instantiate(eBullet, new Vector3(10, 1.4f, 10), Quaternion.identity);
+            Object.Instantiate(eBullet, g.transform.position + new Vector3(0, 1.4f, 0), Quaternion.identity);
             Object.Instantiate(eBullet, Fighter.transform.position + new Vector3(0, 1, 0), Quaternion.identity);
             Run("wait 0.04");
             Assert.Equal(90, g.totalHealth);
             Assert.Equal(0.98f, Bar(Fighter), 3);
 
-            Object.Instantiate(pBullet, new Vector3(-15, 0.5f, 45), Quaternion.identity);
+            Object.Instantiate(pBullet, new Vector3(-15, 3, 45), Quaternion.identity);
             Run("wait 0.04");
             Assert.Equal(1, Count("PlayerBullet(Clone)"));
             Run("wait 5");

@@ -163,7 +163,7 @@ namespace Game.Tests
         public void RacePositionsLapsWrongWayAndFinish()
         {
             Play(1, 1);
-            Const.NoOfOpponents = 1;
+            Run("set Const.NoOfOpponents 2");
             Run("tap RacePanel.SetActive true");
             Run("wait 0.04");
             GameObject player = Find("RacePickup"), rival = Find("RaceAI3");
@@ -172,7 +172,7 @@ namespace Game.Tests
 
             Drive(rival, lap[1] + new Vector3(-10, 0, 10));
             Run("wait 0.04");
-            Assert.Equal("2", Label("Position"));
+            Assert.Equal("3", Label("Position"));
             Drive(player, lap[1], lap[2] + new Vector3(10, 0, 10));
             Run("wait 0.04");
             Assert.Equal("1", Label("Position"));

@@ -1,7 +1,7 @@
 // Stand-in for Unity's physics, plain: colliders have simple world bounds (rotation ignored); Raycast, Linecast and
 // OverlapSphere test them; each physics step sends OnTriggerEnter/OnTriggerExit, OnCollisionEnter (one contact) and
 // OnControllerColliderHit for pairs whose bounds start or stop overlapping; a non-kinematic Rigidbody moves by its
-// velocity. No gravity and no collision response.
+// velocity, which an enabled ConstantForce adds to. No gravity and no collision response.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -286,6 +286,13 @@ namespace UnityEngine
         }
     }
 
+    // Pushes its object's Rigidbody each physics step; relativeForce is in the object's own axes.
+    public class ConstantForce : Behaviour
+    {
+        public Vector3 force;
+        public Vector3 relativeForce;
+    }
+
     public static class Physics
     {
         public const int DefaultRaycastLayers = ~(1 << 2);
@@ -387,6 +394,12 @@ namespace UnityEngine
                     foreach (Component c in go.components)
                         if (c is Rigidbody rb && !rb.destroyed && !rb.isKinematic)
                         {
+                            ConstantForce cf = go.GetComponent<ConstantForce>();
+                            if (cf != null && cf.enabled)
+                            {
+                                rb.AddForce(cf.force);
+                                rb.AddRelativeForce(cf.relativeForce);
+                            }
                             rb.transform.position += rb.velocity * dt;
                             if (!rb.freezeRotation && rb.angularVelocity.sqrMagnitude > 0)
                                 rb.transform.rotation = Quaternion.Euler(rb.angularVelocity * (Mathf.Rad2Deg * dt)) * rb.transform.rotation;
