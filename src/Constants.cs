@@ -61,7 +61,7 @@ public static class Constants
 
     public static int GetTotalScore()
     {
-        return PlayerPrefs.GetInt("TotalCash", 0);
+        return PlayerPrefs.GetInt("TotalScore", 0);
     }
 
     public static void SetTotalScore(int val)
@@ -69,6 +69,6 @@ public static class Constants
         int Total = GetTotalScore() + val;
         if (Total <= 0)
             Total = 0;
-        PlayerPrefs.SetInt("TotalCash", Total);
+        PlayerPrefs.SetInt("TotalScore", Total);
     }
 }

@@ -68,6 +68,7 @@ public class DailySpinManager : MonoBehaviour
     private void Update()
     {
         CheckforDayNew();
+        CheckatStart();
     }
 
     /// <summary>

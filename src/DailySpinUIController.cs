@@ -72,11 +72,11 @@ public class DailySpinUIController : MonoBehaviour {
 
         if (manager.isSpinAvailable == false)
         {
-            // The countdown is built from elapsed components. 5 h 10 m 20 s elapsed shows 18 :49
-            // :40.
-            HR.text = ((23 - manager.hours()).ToString());
-            Min.text = ":" + (59 - manager.Min()).ToString();
-            Sec.text = ":" + (60 - manager.Sec()).ToString();
+            // The countdown is what is left of 23 hours. 5 h 10 m 20 s elapsed shows 17 :49 :40.
+            int left = 23 * 3600 - (manager.hours() * 3600 + manager.Min() * 60 + manager.Sec());
+            HR.text = ((left / 3600).ToString());
+            Min.text = ":" + (left / 60 % 60).ToString();
+            Sec.text = ":" + (left % 60).ToString();
             FreeSpinPanel.SetActive(false);
             BuyPanel.SetActive(true);
         }
@@ -155,13 +155,14 @@ public class DailySpinUIController : MonoBehaviour {
     }
 
     /// <summary>
-    /// With val false, the spin bookkeeping is skipped. spinsAvailable is written only in this
-    /// method, so it starts at zero and the first counted spin goes to UpdateNextDay.
+    /// With val false, the spin bookkeeping is skipped. A counted spin uses a stored spin while
+    /// one is left, else it goes to UpdateNextDay.
     /// </summary>
     public void spinComplete(int choice, bool val = true)
     {
         if (val)
         {
+            spinsAvailable = storeManager.GetTotalSpins();
             if (spinsAvailable <= 0)
             {
                 manager.UpdateNextDay();
@@ -180,7 +181,8 @@ public class DailySpinUIController : MonoBehaviour {
         buyspinBtn.interactable = true;
        
         showRewardPopUp(choice);
-        playBtn.interactable = true;
+        if (storeManager.GetTotalSpins() > 0)
+            playBtn.interactable = true;
         Debug.Log("Spin Complete");
         backSpin.GetComponent<Button>().interactable = true;
     }

@@ -290,6 +290,7 @@ public class IntegrationManager : MonoBehaviour
     {
         if (Advertisement.IsReady(UnityAds_zoneID))
         {
+            _value = 100;
             var options = new ShowOptions { resultCallback = HandleShowResult };
             Advertisement.Show(UnityAds_zoneID, options);
         }
@@ -301,7 +302,7 @@ public class IntegrationManager : MonoBehaviour
         {
             case ShowResult.Finished:
                 Debug.Log("Video completed. User rewarded credits.");
-                Constants.SetTotalCash(100);
+                Constants.SetTotalCash(_value);
                 if (NeedPopup)
                 {
                     GameObject mypop = Instantiate(PopUpObj) as GameObject;
@@ -907,7 +908,8 @@ public class IntegrationManager : MonoBehaviour
     {
         for (int i = 0; i < notificationmanager.Length; i++)
         {
-            UM_NotificationController.Instance.ScheduleLocalNotification(Application.productName, notificationmanager[i].Description, notificationmanager[i].Seconds);
+            int id = UM_NotificationController.Instance.ScheduleLocalNotification(Application.productName, notificationmanager[i].Description, notificationmanager[i].Seconds);
+            PlayerPrefs.SetInt("Notification" + id, i);
         }
     }
 
@@ -920,12 +922,13 @@ public class IntegrationManager : MonoBehaviour
 
     void OnNotificationIdLoaded(int notificationid)
     {
-        if (NeedPopup && notificationid >= 1)
+        int i = PlayerPrefs.GetInt("Notification" + notificationid, -1);
+        if (NeedPopup && notificationid >= 1 && i >= 0 && i < notificationmanager.Length)
         {
             GameObject mypop = Instantiate(PopUpObj) as GameObject;
             mypop.name = "MyPopup";
             mypop.transform.SetParent(CanvasObj.transform, false);
-            string message = "App was laucnhed with notification id: " + notificationid.ToString() + " has reward?: " + notificationmanager[notificationid].isRewarded.ToString() + " type of reward: " + notificationmanager[notificationid].TypeOfReward.ToString() + " has value: " + notificationmanager[notificationid].ValueRewards.ToString() + " (Local Notifications)";
+            string message = "App was laucnhed with notification id: " + notificationid.ToString() + " has reward?: " + notificationmanager[i].isRewarded.ToString() + " type of reward: " + notificationmanager[i].TypeOfReward.ToString() + " has value: " + notificationmanager[i].ValueRewards.ToString() + " (Local Notifications)";
             mypop.GetComponent<GenericPopUp>().setPopUp("Notification ", message, "OK", "ok");
         }
     }

@@ -58,8 +58,8 @@ public class LevelCompleteUI : BaseUI {
     {
         timerReward = System.Convert.ToInt16((uiManager.timerCounter / 100f * 50));
         totalVal = uiManager.TotalCashEarn + timerReward;
-        Constants.SetTotalScore(System.Convert.ToInt16(totalVal));
-        SetPlayerScore(System.Convert.ToInt16(totalVal));
+        Constants.SetTotalScore(System.Convert.ToInt32(totalVal));
+        SetPlayerScore(System.Convert.ToInt32(totalVal));
     }
 
     void SetPlayerScore(int newScore)
@@ -89,7 +89,8 @@ public class LevelCompleteUI : BaseUI {
                     TMC = 0;
                     isTimerCount = true;
                 }
-                Singleton<GameController>.Instance.soundController.ScoreCounterSound();
+                if (Singleton<GameController>.Instance.soundController != null)
+                    Singleton<GameController>.Instance.soundController.ScoreCounterSound();
             }
         }
         else if (isTimerCount)
@@ -108,7 +109,8 @@ public class LevelCompleteUI : BaseUI {
                     isTimerCount = false;
                     isTotalCount = true;
                 }
-                Singleton<GameController>.Instance.soundController.ScoreCounterSound();
+                if (Singleton<GameController>.Instance.soundController != null)
+                    Singleton<GameController>.Instance.soundController.ScoreCounterSound();
             }
         }
         else if (isTotalCount)
@@ -117,7 +119,8 @@ public class LevelCompleteUI : BaseUI {
             {
                 timerCount = 0;
                 TMC += 15;
-                Singleton<GameController>.Instance.soundController.ScoreCounterSound();
+                if (Singleton<GameController>.Instance.soundController != null)
+                    Singleton<GameController>.Instance.soundController.ScoreCounterSound();
                 total_lbl.text = TMC.ToString();
                 if (TMC >= totalVal)
                 {
@@ -126,7 +129,8 @@ public class LevelCompleteUI : BaseUI {
                     TMC = 0;
                     isTotalCount = false;
                     btnPanel.SetActive(true);
-                    Singleton<GameController>.Instance.soundController.StopMusic();
+                    if (Singleton<GameController>.Instance.soundController != null)
+                        Singleton<GameController>.Instance.soundController.StopMusic();
                 }
                 print("Total score counter start");
             }

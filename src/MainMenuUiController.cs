@@ -23,7 +23,8 @@ public class MainMenuUiController : MonoBehaviour {
         
 		uiHandler = FindObjectOfType<UIHandler>();
 		IntegrationManager.Instance.ShowBanner();
-        Singleton<GameController>.Instance.soundController.PlayMainMenuMusic();
+		if (Singleton<GameController>.Instance.soundController != null)
+            Singleton<GameController>.Instance.soundController.PlayMainMenuMusic();
 		IntegrationManager.Instance.UpdateAnalytics("Main Menu Screen");
 		if(Singleton<GameController>.Instance.cameFromLevelCompleted == 1)
 		{
@@ -96,11 +97,13 @@ public class MainMenuUiController : MonoBehaviour {
         {
             case 0:
 				
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-                float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                yield return new WaitForSeconds(fadeTime);
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                if (Singleton<GameController>.Instance.soundController != null) {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+                    float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
 				
 				
                 uiHandler.mainMenuPanel.SetActive(false);
@@ -113,26 +116,30 @@ public class MainMenuUiController : MonoBehaviour {
                 break;
             case 1:
 				
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-                float fadeTime1 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                yield return new WaitForSeconds(fadeTime1);
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                if (Singleton<GameController>.Instance.soundController != null) {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+                    float fadeTime1 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime1);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
 				
 				
                 SpinUI.SetActive(true);
                 uiHandler.backSpin.SetActive(true);
-				IntegrationManager.Instance.UpdateAnalytics("Play Button");
+				IntegrationManager.Instance.UpdateAnalytics("Spin Button");
 
                 break;
             
             case 7:
 				
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-                float fadeTime2 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                yield return new WaitForSeconds(fadeTime2);
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                if (Singleton<GameController>.Instance.soundController != null) {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+                    float fadeTime2 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime2);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
 
 
                 ExitUI.SetActive(true);
@@ -141,11 +148,13 @@ public class MainMenuUiController : MonoBehaviour {
                 break;
             case 8:
 				
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-                float fadeTime3 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                yield return new WaitForSeconds(fadeTime3);
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                if (Singleton<GameController>.Instance.soundController != null) {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+                    float fadeTime3 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime3);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
 				
 				
                 SettingsUI.SetActive(true);
@@ -156,11 +165,13 @@ public class MainMenuUiController : MonoBehaviour {
            
             case 11:
 				
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-                float fadeTime11 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-                yield return new WaitForSeconds(fadeTime11);
-                Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                if (Singleton<GameController>.Instance.soundController != null) {
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+                    float fadeTime11 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+                    yield return new WaitForSeconds(fadeTime11);
+                    Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+                }
                 moreGames.SetActive(true);
                 IntegrationManager.Instance.ShowAdmobInterstetials();
 				IntegrationManager.Instance.UpdateAnalytics("More Games Button");

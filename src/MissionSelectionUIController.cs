@@ -116,12 +116,14 @@ public class MissionSelectionUIController : MonoBehaviour {
 			Resources.UnloadUnusedAssets();
 			break;
 		case 3:
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-			float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-			// Panels are swapped only after the fade length returned by BeginFade has passed.
-			yield return new WaitForSeconds(fadeTime);
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			if(Singleton<GameController>.Instance.soundController != null){
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+				float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+				// Panels are swapped only after the fade length returned by BeginFade has passed.
+				yield return new WaitForSeconds(fadeTime);
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			}
 
 			uiHandler.mainMenuPanel.SetActive(true);
 			uiHandler.missionSelectionPanel.SetActive(false);

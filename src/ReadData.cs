@@ -73,11 +73,11 @@ public class ReadData : MonoBehaviour {
 
 	void ProcessGames(XmlNodeList nodes, int index){
 		
-		try {
-			foreach (XmlNode node in nodes)
-			{
+		foreach (XmlNode node in nodes)
+		{
+			try {
 				
-				if (count < AllGames.Count) {
+				if (count < AllGames.Count && count < MoreGamesPanel.Length) {
 					Title [count] = node.SelectSingleNode ("Title").InnerText;
 					GameScreenshot [count] = node.SelectSingleNode ("GameScreenshot").InnerText;
 					GameIcon [count] = node.SelectSingleNode ("GameIcon").InnerText;
@@ -88,9 +88,9 @@ public class ReadData : MonoBehaviour {
 				}
 				
 			}
-		}
-		catch (System.Exception) {
-			Debug.Log ("Not Found");
+			catch (System.Exception) {
+				Debug.Log ("Not Found");
+			}
 		}
 	}
 

@@ -298,11 +298,14 @@ public class UIManager : MonoBehaviour
     IEnumerator Fading(GameObject objPrefab, float val)
     {
         yield return new WaitForSeconds(val);
-        Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-        Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-        float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-        yield return new WaitForSeconds(fadeTime);
-        Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+        if (Singleton<GameController>.Instance.soundController != null)
+        {
+            Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+            Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+            float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+            yield return new WaitForSeconds(fadeTime);
+            Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+        }
 
         GameObject obj = Instantiate(objPrefab) as GameObject;
         obj.transform.SetParent(UIParent.transform, false);

@@ -159,12 +159,14 @@ public class VehicleSelection : MonoBehaviour {
 		yield return new WaitForSeconds(0.05f);
 		switch(id){
 		case 1:
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-			float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-			// Panels are swapped only once the fade has run its full length.
-			yield return new WaitForSeconds(fadeTime);
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			if(Singleton<GameController>.Instance.soundController != null){
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+				float fadeTime = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+				// Panels are swapped only once the fade has run its full length.
+				yield return new WaitForSeconds(fadeTime);
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			}
 		
 			uiHandler.vehicleSelectionPanel.SetActive(false);
 			uiHandler.missionSelectionPanel.SetActive(true);
@@ -174,11 +176,13 @@ public class VehicleSelection : MonoBehaviour {
 
 			break;
 		case 2:
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
-			float fadeTime2 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
-			yield return new WaitForSeconds(fadeTime2);
-			Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			if(Singleton<GameController>.Instance.soundController != null){
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = true;
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().alpha = 0.0f;
+				float fadeTime2 = Singleton<GameController>.Instance.soundController.GetComponent<Fading>().BeginFade(1);
+				yield return new WaitForSeconds(fadeTime2);
+				Singleton<GameController>.Instance.soundController.GetComponent<Fading>().enabled = false;
+			}
 		
 			uiHandler.vehicleSelectionPanel.SetActive(false);
 			uiHandler.missileScreenUI.SetActive(true);

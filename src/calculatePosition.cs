@@ -240,7 +240,7 @@ public class calculatePosition : MonoBehaviour {
 
 								}
 								Const.position = (j+1);
-                                    lapsLabel.text =  "" + CarsLaps[0] + "/" + (totalLaps-1);
+                                    lapsLabel.text =  "" + CarsLaps[0] + "/" + totalLaps;
 
                             }
 						}

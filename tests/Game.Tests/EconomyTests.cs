@@ -82,6 +82,8 @@ namespace Game.Tests
             int[] cash = { 0, 0, 200, 0, 300, 0, 0, 100 }, missiles = { 2, 0, 0, 1, 0, 0, 3, 0 };
             Assert.Equal(cash[id - 1], Constants.GetTotalCash());
             Assert.Equal(3 + missiles[id - 1], Constants.GetTotalMissile());
+            // The first run's stored spin is used up.
+            Assert.Equal(id == 2 || id == 6 ? 1 : 0, PlayerPrefs.GetInt("TotalSpins"));
 
             Run("tap DailySpinUIController.rewardOK");
             Assert.True(Find("ClaimPanel").activeSelf);
@@ -89,6 +91,18 @@ namespace Game.Tests
             Assert.True(Find("BuyPanel").activeSelf);
             Assert.False(Find("FreeSpinPanel").activeSelf);
             Assert.Equal("23", Label("Hours"));
+
+            // With no free or stored spin left, Play stays off after a spin.
+            Run("tap DailySpinUIController.ButtonPressed Play");
+            Run("wait 3.5");
+            Assert.Equal(PlayerPrefs.GetInt("TotalSpins") > 0, Find("PlayBtn").GetComponent<Button>().interactable);
+            Run("tap DailySpinUIController.rewardOK");
+
+            // A day later, with the game still open, the free spin is back.
+            PlayerPrefs.SetString("LastSpin", DateTime.Now.AddHours(-24).ToBinary().ToString());
+            Run("wait 0.04");
+            Assert.True(Find("FreeSpinPanel").activeSelf);
+            Assert.Equal("00", Label("Hours"));
 
             string lastSpin = PlayerPrefs.GetString("LastSpin");
             PlayerPrefs.SetInt("TotalCash", 100);
@@ -152,7 +166,9 @@ namespace Game.Tests
             Run("tap VehicleSelection.PlayBtnPressed");
             Run("wait 1");
             Assert.True(Find("MissileScreen").activeSelf);
+            // Without a sound controller, Back still changes the screen.
             Run("tap VehicleSelectionPanel.SetActive true");
+            Singleton<GameController>.Instance.soundController = null;
             Run("tap VehicleSelection.BackBtnPressed");
             Run("wait 1");
             Assert.True(Find("MissionSelectionPanel").activeSelf);
@@ -260,6 +276,9 @@ namespace Game.Tests
             Assert.Equal(350, Constants.GetTotalCash());
             Assert.Equal("Get your reward", PopUp().title.text);
             Confirm();
+            Run("tap IntegrationManager.ShowUnityAds_RewardedVideo Cash 250");
+            Assert.Equal(600, Constants.GetTotalCash());
+            Confirm();
 
             UM_InAppPurchaseManager.Client = new PayingClient();
             Run("tap TopBarUI.PurchaseNonConsumable remove_ads");
@@ -270,13 +289,19 @@ namespace Game.Tests
         [Fact]
         public void IntegrationStartsTheSdksAndHoldsAdsWhenRemoved()
         {
-            AndroidNotificationManager.Instance.LaunchNotificationId = 1;
+            // A run schedules the notifications; the next launch comes from the second one's id.
+            StartGame();
+            Run("tap IntegrationManager.LocalNotifications");
+            PlayerPrefs.Save();
+            Clean();
+            Engine.LoadPrefs();
+            AndroidNotificationManager.Instance.LaunchNotificationId = 2;
             StartGame();
             string said = Output.ToString();
             foreach (string line in new[] { "Ad: AdMob ready", "Ad: Unity Ads ready", "Ad: Heyzap ready", "Ad: Chartboost ready", "Ad: banner shown" })
                 Assert.Contains(line, said);
             Assert.Contains("Main Menu Screen", FirebaseAnalytics.LoggedEvents);
-            Assert.StartsWith("App was laucnhed with notification id: 1", PopUp().msg.text);
+            Assert.StartsWith("App was laucnhed with notification id: 2 has reward?: True type of reward: Cash has value: 100", PopUp().msg.text);
 
             Run("tap IntegrationManager.Share_Facebook_Text");
             Run("tap IntegrationManager.Share_WhatsApp_Texture");

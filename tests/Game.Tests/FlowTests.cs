@@ -83,7 +83,8 @@ namespace Game.Tests
             Assert.NotNull(complete);
             int timeBonus = (int)(Object.FindObjectOfType<UIManager>().timerCounter / 100f * 50);
             Assert.Equal(2, PlayerPrefs.GetInt("1_"));
-            Assert.Equal(100 + timeBonus, Constants.GetTotalCash());
+            Assert.Equal(0, Constants.GetTotalCash());
+            Assert.Equal(100 + timeBonus, Constants.GetTotalScore());
             Assert.Equal(100 + timeBonus, PlayerPrefs.GetInt("player_score"));
             Assert.False(complete.btnPanel.activeSelf);
             Run("wait 2");
@@ -98,9 +99,12 @@ namespace Game.Tests
             Assert.True(Find("Mission1Level2").activeSelf);
             Assert.Equal("0/4", Label("TargetStatus"));
 
+            // Without a sound controller the count still runs to the buttons.
             Run("tap UIManager.continueTutorial");
+            Singleton<GameController>.Instance.soundController = null;
             KillAllGangsters();
-            Run("wait 4.1");
+            Run("wait 6.1");
+            Assert.True(Object.FindObjectOfType<LevelCompleteUI>().btnPanel.activeSelf);
             Run("tap LevelCompleteUI.Home");
             Run("wait 0.1");
             Assert.Equal("MainMenuScene", Engine.ActiveSceneName);
@@ -176,7 +180,7 @@ namespace Game.Tests
             Drive(player, lap[1], lap[2] + new Vector3(10, 0, 10));
             Run("wait 0.04");
             Assert.Equal("1", Label("Position"));
-            Assert.Equal("0/2", Label("Laps"));
+            Assert.Equal("0/3", Label("Laps"));
 
             Run("wait 10");
             for (int i = 0; i < 60; i++)
@@ -189,8 +193,9 @@ namespace Game.Tests
             Assert.Equal("", Label("WrongWay"));
 
             Drive(player, lap[3], lap[0], lap[1], lap[2], lap[3], lap[0]);
-            Assert.Equal("2/2", Label("Laps"));
+            Assert.Equal("2/3", Label("Laps"));
             Drive(player, lap[1], lap[2], lap[3], lap[0] + new Vector3(5, 0, -5));
+            Assert.Equal("3/3", Label("Laps"));
             Run("wait 3");
             Assert.Equal(0f, Time.timeScale);
             Assert.Equal("RaceMenu", Find("GameFinishPanel(Clone)").transform.parent.name);

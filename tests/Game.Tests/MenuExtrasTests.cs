@@ -19,8 +19,8 @@ namespace Game.Tests
             Run("tap Game2.Press");
             Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=com.example.skycourier", Output.ToString());
 
-            // The third game has no GameIcon: reading it throws inside the loop, which logs "Not Found" and stops,
-            // so that game gets no link and no screenshot.
+            // The third game has no GameIcon: reading it throws, which logs "Not Found" and skips that game, so it
+            // gets no link and no screenshot.
             Assert.Null(games.GameURL[2]);
             Assert.Null(Find("Game3").GetComponent<Image>().sprite);
 
@@ -74,9 +74,10 @@ namespace Game.Tests
             Assert.Equal(3, scroller.CurrentIndex);
             for (int i = 0; i < 6; i++)
                 Run("tap LevelScroller.RightMove");
-            Assert.Equal(-1, scroller.CurrentIndex);
+            Assert.Equal(0, scroller.CurrentIndex);
             Run("wait 0.3");
-            Assert.Equal(scroller.MoveLeft[1], scroller.ContentList[0].localPosition);
+            Assert.Equal(scroller.MoveLeft[0], scroller.ContentList[0].localPosition);
+            Assert.Equal(scroller.MoveLeft[4], scroller.ContentList[4].localPosition);
         }
     }
 }
