@@ -42,7 +42,8 @@ public class DamageEffectManager : MonoBehaviour {
 
 			// HitSounds must not be empty. The integer Random.Range excludes Length, so it picks
 			// from 0 to Length-1.
-			aSource.PlayOneShot( HitSounds[ Random.Range(0,HitSounds.Length)]);
+			if (aSource)
+				aSource.PlayOneShot( HitSounds[ Random.Range(0,HitSounds.Length)]);
 
 			Destroy (HitVFX, 2f);	
 		}
@@ -62,7 +63,8 @@ public class DamageEffectManager : MonoBehaviour {
 
 			GameObject HitVFX = Instantiate (Effect, ContactPoint.point, Quaternion.identity) as GameObject;
 
-			aSource.PlayOneShot( HitSounds[ Random.Range(0,HitSounds.Length)]);
+			if (aSource)
+				aSource.PlayOneShot( HitSounds[ Random.Range(0,HitSounds.Length)]);
 		
 			Destroy (HitVFX, 2f);	
 		}
@@ -72,7 +74,8 @@ public class DamageEffectManager : MonoBehaviour {
 			Other.gameObject.transform.root.gameObject.GetComponent<PlayerController>().TakeDamage(1);
 
 			GameObject HitVFX = Instantiate (Effect, ContactPoint.point, Quaternion.identity) as GameObject;
-			aSource.PlayOneShot( HitSounds[ Random.Range(0,HitSounds.Length)]);
+			if (aSource)
+				aSource.PlayOneShot( HitSounds[ Random.Range(0,HitSounds.Length)]);
 			Destroy (HitVFX, 2f);	
 		}
 	}	

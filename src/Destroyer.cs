@@ -61,7 +61,7 @@ public class Destroyer : MonoBehaviour {
 			Obj[i].AddComponent<BoxCollider>();
 			Obj[i].AddComponent<Rigidbody>();
 			Obj[i].GetComponent<Rigidbody>().mass=20;
-			Obj[i].GetComponent<Rigidbody>().AddExplosionForce (100, Vector3.up * 100, 10f);
+			Obj[i].GetComponent<Rigidbody>().AddExplosionForce (100, transform.position, 10f);
 			Obj[i].transform.SetParent(null);
 			Destroy(Obj[i],5);
 		}
@@ -71,7 +71,7 @@ public class Destroyer : MonoBehaviour {
 		money.transform.position=Vector3.zero;
 		// Placed at this enemy's local position.
 		money.transform.localPosition=gameObject.transform.localPosition;
-		money.transform.FindChild("MoneyStack").GetComponent<MoneyPack>().SpecificCarCash=100;
+		money.transform.FindChild("MoneyStack").GetComponent<MoneyPack>().SpecificCarCash=CashPrice;
 		Debug.Log("Before alert in kill....");
 		GameObject[] EnemyList;
 		EnemyList = GameObject.FindGameObjectsWithTag ("Enemy");

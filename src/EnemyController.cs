@@ -91,7 +91,9 @@ public class EnemyController : MonoBehaviour {
 	IEnumerator findingPlayer() {
 		yield return new WaitForSeconds(1f);
 		while (Player == null) {
-			Player=FindObjectOfType<PlayerController>().gameObject;
+			PlayerController playerController = FindObjectOfType<PlayerController>();
+			if (playerController)
+				Player = playerController.gameObject;
 			yield return null;
 			yield return new WaitForSeconds(1f);
 		}

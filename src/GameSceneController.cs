@@ -133,38 +133,32 @@ public class GameSceneController: MonoBehaviour
 		
 		if (MP [levelNo].GetA () != 0) {
 			Enemies = MP [levelNo].GetA ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex);
-			// enemyObj holds only the last instance, so only that enemy gets SetBehavior.
-			enemyObj.GetComponent<EnemyController> ().SetBehavior ("A");
+			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "A");
 			// EnemyInstantiate returns numEnemy, so this brings the remaining count to 0.
 			MP [levelNo].SetA (-BehaviorAnimation);
 			enemyWaveCount=BehaviorAnimation;
 		}
 		else if (MP [levelNo].GetB () != 0) {
 			Enemies = MP [levelNo].GetB ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex);
-			enemyObj.GetComponent<EnemyController> ().SetBehavior ("B");
+			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "B");
 			MP [levelNo].SetB (-BehaviorAnimation);
 			enemyWaveCount=BehaviorAnimation;
 		}
 		else if (MP [levelNo].GetC () != 0) {
 			Enemies = MP [levelNo].GetC ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex);
-			enemyObj.GetComponent<EnemyController> ().SetBehavior ("C");
+			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "C");
 			MP [levelNo].SetC (-BehaviorAnimation);
 			enemyWaveCount=BehaviorAnimation;
 		}
 		else if (MP [levelNo].GetD () != 0) {
 			Enemies = MP [levelNo].GetD ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex);
-			enemyObj.GetComponent<EnemyController> ().SetBehavior ("D");
+			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "D");
 			MP [levelNo].SetD (-BehaviorAnimation);
 			enemyWaveCount=BehaviorAnimation;
 		}
 		else if (MP [levelNo].GetE () != 0) {
 			Enemies = MP [levelNo].GetE ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex);
-			enemyObj.GetComponent<EnemyController> ().SetBehavior ("E");
+			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "E");
 			MP [levelNo].SetE (-BehaviorAnimation);
 			enemyWaveCount=BehaviorAnimation;
 		}
@@ -180,13 +174,14 @@ public class GameSceneController: MonoBehaviour
 	}
 
 	// Method to enstanciate the enemies
-	private int EnemyInstantiate(int numEnemy, int wayPointIndex)
+	private int EnemyInstantiate(int numEnemy, int wayPointIndex, string behavior)
 	{
 		int var=0;
 		int inc = 0;
 		for (int i = 0; i < numEnemy; i++) {
 			enemyObj = Instantiate (EnemyPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 			rccAICarController = enemyObj.GetComponent<RCCAICarController> ();
+			enemyObj.GetComponent<EnemyController> ().SetBehavior (behavior);
 
 			inc = i;
 			// inc equals i, so enemy i stands at currentWaypoint + wayPointIndex + 2i. For

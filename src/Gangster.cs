@@ -37,6 +37,8 @@ public class Gangster : MonoBehaviour
     public Material[] Uniforms;
     private bool isNearTo;
     private NavMeshPath path;
+    private Coroutine moving;
+    private Coroutine searching;
     public Vector3 currTarget;
     private bool activateShoot = false;
     private bool isDead = false;
@@ -117,7 +119,7 @@ public class Gangster : MonoBehaviour
         StartIdle(0.0f);
         targetName = "Player";
         hitIndex = Random.Range(0, HittingStrings.Length);
-        StartCoroutine(move());
+        moving = StartCoroutine(move());
     }
     public void ChangeBehave(string type)
     {
@@ -215,16 +217,16 @@ public class Gangster : MonoBehaviour
         if (t == "Player")
             if (PlayerTarget == null)
             {
-                StopCoroutine(findingPlayer());
-                StartCoroutine(findingPlayer());
+                if (searching != null) StopCoroutine(searching);
+                searching = StartCoroutine(findingPlayer());
             }
             else
                 CurrTargetObj = PlayerTarget;
         else if (t == "Vehicle")
             if (PlayerTargetVehicle == null)
             {
-                StopCoroutine(findingPlayerVehicle());
-                StartCoroutine(findingPlayerVehicle());
+                if (searching != null) StopCoroutine(searching);
+                searching = StartCoroutine(findingPlayerVehicle());
 
             }
             else
@@ -289,7 +291,7 @@ public class Gangster : MonoBehaviour
                         {
                             if (Agent.speed != 0)
                             {
-                                StopCoroutine(move());
+                                if (moving != null) StopCoroutine(moving);
                                 Agent.speed = 0;
                                 Agent.Stop();
 
@@ -299,7 +301,7 @@ public class Gangster : MonoBehaviour
                         {
                             if (Agent.speed != runSpeed)
                             {
-                                StopCoroutine(move());
+                                if (moving != null) StopCoroutine(moving);
                                 Agent.speed = runSpeed;
                                 Agent.Resume();
                             }
@@ -336,8 +338,8 @@ public class Gangster : MonoBehaviour
                                         Agent.acceleration = 60;
                                         Agent.speed = 0;
                                         Agent.Stop();
-                                        StopCoroutine(move());
-                                        StartCoroutine(move());
+                                        if (moving != null) StopCoroutine(moving);
+                                        moving = StartCoroutine(move());
                                     }
                                 }
                                 else
@@ -373,11 +375,11 @@ public class Gangster : MonoBehaviour
                             }
                             else
                             {
-                                if (Agent.destination != CurrTargetObj.transform.position)
+                                if (Vector3.Distance(Agent.destination, CurrTargetObj.transform.position) > 1f)
                                 {
                                     currTarget = Vector3.zero;
-                                    StopCoroutine(move());
-                                    StartCoroutine(move());
+                                    if (moving != null) StopCoroutine(moving);
+                                    moving = StartCoroutine(move());
                                     Agent.SetDestination(CurrTargetObj.transform.position);
                                 }
                                 if (Agent.speed !=	runSpeed)
@@ -410,8 +412,8 @@ public class Gangster : MonoBehaviour
                                     Agent.acceleration = 60;
                                     Agent.speed = 0;
                                     Agent.Stop();
-                                    StopCoroutine(move());
-                                    StartCoroutine(move());
+                                    if (moving != null) StopCoroutine(moving);
+                                    moving = StartCoroutine(move());
                                 }
                             }
                             else
@@ -440,8 +442,8 @@ public class Gangster : MonoBehaviour
                             Agent.acceleration = 60;
                             Agent.speed = 0;
                             Agent.Stop();
-                            StopCoroutine(move());
-                            StartCoroutine(move());
+                            if (moving != null) StopCoroutine(moving);
+                            moving = StartCoroutine(move());
                         }
                     }
                     else
@@ -477,8 +479,8 @@ public class Gangster : MonoBehaviour
                         Agent.acceleration = 60;
                         Agent.speed = 0;
                         Agent.Stop();
-                        StopCoroutine(move());
-                        StartCoroutine(move());
+                        if (moving != null) StopCoroutine(moving);
+                        moving = StartCoroutine(move());
                         if (canShoot)
                             canShoot = false;
                     }
@@ -488,7 +490,7 @@ public class Gangster : MonoBehaviour
     }
     public void hitMe()
     {
-        StopCoroutine(move());
+        if (moving != null) StopCoroutine(moving);
         isNearTo = true;
         canShoot = true;
     }
@@ -685,7 +687,7 @@ public class Gangster : MonoBehaviour
         if (!isDead)
             totalHealth -= dmg;
 
-        if (totalHealth < 0f)
+        if (totalHealth <= 0f && !isDead)
         {
             totalHealth = 0f;
             isDead = true;
@@ -709,7 +711,7 @@ public class Gangster : MonoBehaviour
     }
     public void EnemyDead()
     {
-        StopCoroutine(move());
+        if (moving != null) StopCoroutine(moving);
         Agent.acceleration = 60;
         Agent.speed = 0;
         Agent.Stop();
@@ -782,7 +784,7 @@ public class Gangster : MonoBehaviour
         {
             if (Anim.GetFloat("MeleeType") != currentSpeed)
             {
-                Anim.SetFloat("MeleeType", 0f);
+                Anim.SetFloat("MeleeType", currentSpeed);
             }
             if (Anim.GetBool("Melee"))
             {

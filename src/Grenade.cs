@@ -15,7 +15,7 @@ public class Grenade : MonoBehaviour {
 		{
 			if (colliders.gameObject.transform.tag.Equals("Enemy"))
 			{
-				return;
+				continue;
 			}
 			if (colliders.gameObject.transform.tag.Equals("Player"))
 			{

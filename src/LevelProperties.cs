@@ -265,7 +265,7 @@ public class LevelProperties : MonoBehaviour
     {
         if(IsSpawnFighterEnemies==false)
         { 
-            yield return null;
+            yield break;
         }
         path = new NavMeshPath();        
         int totals = totalFighters;       
@@ -444,9 +444,10 @@ public class LevelProperties : MonoBehaviour
                 }
                 
                 
+                dangerEnemyFighter[counter].Count--;
                 dEnemies--;
                 
-                if (FighterEnemies[counter].Count <= 0)
+                if (dangerEnemyFighter[counter].Count <= 0)
                 {
                     counter++;
                 }
@@ -455,6 +456,10 @@ public class LevelProperties : MonoBehaviour
                     dEnemies = 0;
                 }
 
+            }
+            else
+            {
+                counter++;
             }
             StopCoroutine(SpawnEnemies());
             yield return null;

@@ -32,7 +32,7 @@ public class MissionHandler : MonoBehaviour {
 
     void ActivatMission(int msn , int lvl)
     {
-        print("Mission NO : " + MissionNo + " Level NO: " + LevelNo);
+        print("Mission NO : " + msn + " Level NO: " + lvl);
         for (int i = 0; i < Missions.Length; i++)
         {
             

@@ -262,15 +262,15 @@ namespace Host
                 lp.LevelTime = LevelTimes[l];
                 lp.missionHandler = handler;
                 lp.mapMarkers = markers;
-                lp.IsSpawnFighterEnemies = l != 4 && l != 8;
+                lp.IsSpawnFighterEnemies = true;
                 lp.FighterEnemies = new LevelProperties.EnemyFighters[4];
                 for (int t = 0; t < 4; t++)
                     lp.FighterEnemies[t] = new LevelProperties.EnemyFighters { Name = ((LevelProperties.EnemyFighters.EnemyType)(t + 1)).ToString(),
                         EnemyFighterType = (LevelProperties.EnemyFighters.EnemyType)(t + 1), Count = Fighters[l][t] };
                 lp.IsCrowded = l == 5;
-                lp.dangerEnemyFighter = new LevelProperties.EnemyFighters[lp.IsCrowded ? 2 : 0];
+                lp.dangerEnemyFighter = new LevelProperties.EnemyFighters[lp.IsCrowded ? 3 : 0];
                 for (int c = 0; c < lp.dangerEnemyFighter.Length; c++)
-                    lp.dangerEnemyFighter[c] = new LevelProperties.EnemyFighters { Name = "Crowd" + (c + 1), Count = 1,
+                    lp.dangerEnemyFighter[c] = new LevelProperties.EnemyFighters { Name = "Crowd" + (c + 1), Count = new[] { 2, 0, 1 }[c],
                         EnemyFighterType = LevelProperties.EnemyFighters.EnemyType.Normal };
                 RCCAIWaypointsContainer path = Path("EnemyPath", game, new Vector3(-30, 0, 60), new Vector3(0, 0, 60), new Vector3(30, 0, 60),
                     new Vector3(30, 0, 110), new Vector3(0, 0, 110), new Vector3(-30, 0, 110));
@@ -538,6 +538,7 @@ namespace Host
             d.Obj = new[] { Make.Obj("Hood", root), Make.Obj("Door", root), Make.Obj("Wheel", root) };
             d.explosionObj = Explosion(root);
             d.cashPrefab = money;
+            d.CashPrice = 100;
             return root;
         }
 

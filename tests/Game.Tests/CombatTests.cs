@@ -123,8 +123,24 @@ namespace Game.Tests
             Play(1, 1);
             Gangster[] all = Gangsters;
             Vector3 start = all[0].transform.position;
+            // Stopped where it spawned, a gangster waits its whole stay before it wanders.
             Run("wait 5.5");
+            Assert.Equal(start, all[0].transform.position);
+
+            all[2].Damage(30);
+            Assert.True(all[2].Anim.GetTrigger("Hit"));
+            Assert.Equal(0.7f, Bar(all[2]), 3);
+            Run("wait 1.5");
+            all[2].Damage(80);
+            Assert.Single(Engine.SceneObjects, go => go.name.StartsWith("MoneyGift +"));
+            Assert.Equal("1/3", Label("TargetStatus"));
+            // The dead one's wander stops with it.
+            Vector3 fell = all[2].Agent.destination;
+            Run("wait 1.9");
+            Assert.Equal(fell, all[2].Agent.destination);
             Assert.NotEqual(start, all[0].transform.position);
+            Run("wait 0.2");
+            Assert.Equal(2, Gangsters.Length);
 
             Hold(all[1], all[0].transform.position + new Vector3(3, 0, 0));
             Run("move \"Fighter Player\" " + (all[0].transform.position.x) + ",0," + (all[0].transform.position.z - 1));
@@ -134,15 +150,6 @@ namespace Game.Tests
             Assert.Equal(PlayerInputCtrl.CTRL.Fighter, PlayerInput.PlayerType);
             Assert.True(all[1].CombatMode);
             Assert.Equal("Bat", all[1].Gun.CurrentWeapon.name);
-
-            all[2].Damage(30);
-            Assert.True(all[2].Anim.GetTrigger("Hit"));
-            Assert.Equal(0.7f, Bar(all[2]), 3);
-            all[2].Damage(80);
-            Assert.Single(Engine.SceneObjects, go => go.name.StartsWith("MoneyGift +"));
-            Assert.Equal("1/3", Label("TargetStatus"));
-            Run("wait 2.1");
-            Assert.Equal(2, Gangsters.Length);
         }
 
         [Fact]
@@ -153,7 +160,13 @@ namespace Game.Tests
             Assert.Equal(EnemyController.EnemyType.EnemyWithCar, wave.selectedType);
             Assert.Equal(100, wave.destroyer.CashPrice);
 
+            // The enemies keep looking for a player vehicle that is not there yet.
             EnemyController[] cars = Object.FindObjectsOfType<EnemyController>().Where(e => e.name == "Danger Enemy").ToArray();
+            Run("tap \"Player Vehicle.SetActive\" false");
+            Run("wait 1.5");
+            Run("tap \"Player Vehicle.SetActive\" true");
+            Run("wait 1.1");
+            Assert.All(cars, c => Assert.NotNull(c.Player));
             EnemyController gunner = cars[1];
             Assert.False(cars[0].enemyPanel.activeSelf);
             Assert.True(gunner.enemyPanel.activeSelf && gunner.rifle.activeSelf && !gunner.rocket.activeSelf);
@@ -178,6 +191,17 @@ namespace Game.Tests
             Assert.Equal(100, Find("MoneyGift(Clone)").transform.Find("MoneyStack").GetComponent<MoneyPack>().SpecificCarCash);
             Assert.True(g.Alerted);
             Assert.Equal("1/4", Label("TargetStatus"));
+
+            // A wave of two: each gets the wave's type; a type's cash drops.
+            Clean();
+            Play(1, 6);
+            EnemyController[] waves = Object.FindObjectsOfType<EnemyController>().Where(e => e.name == "EnemyVehicle(Clone)").ToArray();
+            Assert.Equal(2, waves.Length);
+            Assert.All(waves, w => Assert.Equal(EnemyController.EnemyType.EnemyWithCar, w.selectedType));
+            waves[0].SetBehavior("C");
+            waves[0].TakeDamage(100);
+            Run("wait 0.04");
+            Assert.Equal(300, Find("MoneyGift(Clone)").transform.Find("MoneyStack").GetComponent<MoneyPack>().SpecificCarCash);
         }
 
         [Fact]
@@ -220,10 +244,12 @@ namespace Game.Tests
             Run("wait 0.04");
             Assert.Equal(80, car.currentHealth);
 
-            Hold(Gangsters[0], new Vector3(60, 10, -60));
+            // Beside an enemy the grenade still blows up, and the enemy is spared.
+            Gangster near = Hold(Gangsters[0], new Vector3(60, 10, -60));
             GameObject spared = (GameObject)Object.Instantiate(enemy.grenadePrefab, new Vector3(60, 11, -60), Quaternion.identity);
             Run("wait 0.04");
-            Assert.True(spared != null);
+            Assert.True(spared == null);
+            Assert.Equal(100, near.totalHealth);
         }
 
         [Fact]
@@ -235,6 +261,7 @@ namespace Game.Tests
             Run("move \"Fighter Player\" 9.6,0,9.6");
             Run("wait 0.04");
             Assert.Equal(0, g.totalHealth);
+            Assert.Equal("1/3", Label("TargetStatus"));
             Assert.Single(Engine.SceneObjects, go => go.name == "HitEffect(Clone)");
 
             Run("tap PlayerCtrl.PunchRightEventDisable");
@@ -251,6 +278,22 @@ namespace Game.Tests
             other.PunchLeftEventActive();
             Run("wait 0.04");
             Assert.Equal(0.95f, Bar(Fighter), 3);
+            other.PunchLeftEventDisable();
+
+            // A hitbox whose root has no AudioSource still hits, and its effect goes after 2 s.
+            DamageEffectManager hand = Find("RightHand").GetComponent<DamageEffectManager>();
+            DamageEffectManager fist = Add<DamageEffectManager>("Fist");
+            fist.Effect = hand.Effect;
+            fist.HitSounds = hand.HitSounds;
+            fist.gameObject.AddComponent<SphereCollider>().radius = 0.15f;
+            fist.gameObject.AddComponent<Rigidbody>().isKinematic = true;
+            Gangster third = Hold(Gangsters[2], new Vector3(30, 0, 30));
+            Run("wait 2.1");
+            fist.transform.position = third.transform.position + new Vector3(0, 1, 0);
+            Run("wait 0.04");
+            Assert.Equal(0, third.totalHealth);
+            Run("wait 2.1");
+            Assert.Equal(0, Count("HitEffect(Clone)"));
         }
 
         [Fact]

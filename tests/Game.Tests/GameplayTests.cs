@@ -42,6 +42,20 @@ namespace Game.Tests
             Assert.Equal("00h 00m 00s", Label("Timer"));
             Run("wait 3");
             Assert.NotNull(Object.FindObjectOfType<GameOverUI>());
+
+            // The crowded level spawns each crowd entry's count, past an empty entry; with fighter spawning off, none come.
+            Clean();
+            Play(1, 6);
+            Run("wait 0.1");
+            Assert.Equal(3, Engine.SceneObjects.Count(go => go.name == "Normal Human"));
+            level = Object.FindObjectOfType<LevelProperties>();
+            Assert.All(level.dangerEnemyFighter, e => Assert.Equal(0, e.Count));
+            int gangsters = Object.FindObjectsOfType<Gangster>().Length;
+            level.IsSpawnFighterEnemies = false;
+            level.FighterEnemies[1].Count = 2;
+            Run("tap LevelProperties.spawnFightersNow");
+            Run("wait 0.1");
+            Assert.Equal(gangsters, Object.FindObjectsOfType<Gangster>().Length);
         }
 
         [Fact]
