@@ -53,6 +53,7 @@ public class ActionCameraOnEnd : MonoBehaviour {
 		
 		StartAction =false;
 		Time.timeScale = 1f;
+		Time.fixedDeltaTime = 0.02F;
 		ActionCamera.SetActive(false);
 		cameraObj.SetActive(true);
 
@@ -70,7 +71,7 @@ public class ActionCameraOnEnd : MonoBehaviour {
 				ActionCamera.transform.LookAt(target);
 			}
 
-			if (Time.timeScale != desiredTimeScale) 
+			if (Time.timeScale > desiredTimeScale) 
 			{
 				Time.timeScale -= Time.deltaTime /2;
 

@@ -160,7 +160,7 @@ public class GunCS : MonoBehaviour
 					CurrentWeapon.SetActive (true);
 				}
 			}
-			else
+			else if (Weapons [i].Weapon)
 			{
 				Weapons [i].Weapon.SetActive (false);
 			}
@@ -169,7 +169,6 @@ public class GunCS : MonoBehaviour
 	//-------------------------------------------------------------------------
 	public void Reload()
 	{
-		bulletCapacity = bulletCapacity - bulletCount;
 		if (bulletCapacity >= bulletCount) 
 		{
 			bulletCount = bulletCount;

@@ -62,7 +62,7 @@ public class PlayerCtrl : MonoBehaviour
 		if (!isDead) {
 			totalHealth -= dmg;
 		}
-		if (totalHealth < 0) {
+		if (totalHealth <= 0 && !isDead) {
 			totalHealth = 0;
 			isDead = true;
 			PlayerDead();

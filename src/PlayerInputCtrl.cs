@@ -166,9 +166,9 @@ public class PlayerInputCtrl : MonoBehaviour
     public void ChangePlayerCTRL()
     {
         print("Change Controller..........");
-        StopAllCoroutines();
         // A switch requested while a connect is still running is ignored.
         if (PlayerState == State.Disconnected) { return; }
+        StopAllCoroutines();
         print("Change Controller..........");
 
         ShowUI("NONE");
@@ -478,7 +478,7 @@ public class PlayerInputCtrl : MonoBehaviour
                 animSpeed = Mathf.MoveTowards(animSpeed, 1, Time.deltaTime * 5);
                 MyPlayer.ClimbUp(animSpeed);
             }
-            else if (JoyStick.axisY.axisValue < (walkThreshold) && isClimbing)
+            else if (JoyStick.axisY.axisValue < (walkThreshold * -1) && isClimbing)
             {
 
                 animSpeed = Mathf.MoveTowards(animSpeed, -1, Time.deltaTime * 5);

@@ -35,11 +35,14 @@ public class RealisticRopeWithOutSpring : MonoBehaviour {
     }
 
     /// <summary>
-    /// Update reads the section at Count - 2, so DrawAndDisplayRope must have added at least two
-    /// sections before the first frame, or the list access throws.
+    /// Update draws only while IsDrawRealisticRope is set, and reads the section at Count - 2, so
+    /// DrawAndDisplayRope must have added at least two sections, or the list access throws.
     /// </summary>
     void Update () 
     {
+        if (!IsDrawRealisticRope)
+            return;
+
         // Draw and Display rope
         DisplayRope();
 
@@ -91,7 +94,8 @@ public class RealisticRopeWithOutSpring : MonoBehaviour {
     void FixedUpdate ()
     {
         // Update Rope Simulation
-        UpdateRopeSimulation();
+        if (allRopeSections.Count > 0)
+            UpdateRopeSimulation();
 
         if(IsDrawRealisticRope)
         {
@@ -112,8 +116,7 @@ public class RealisticRopeWithOutSpring : MonoBehaviour {
         Vector3 forceGravity = new Vector3(0f, -2.81f, 0f);
         float deltaTime = Time.fixedDeltaTime;
 
-        // Section 0 is pinned to the anchor every step. This needs at least one section, or the
-        // index throws.
+        // Section 0 is pinned to the anchor every step.
         RopeSection firstSection = allRopeSections[0];
         firstSection.pos = RopeIsConnectTo;
         allRopeSections[0] = firstSection;

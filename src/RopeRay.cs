@@ -84,7 +84,7 @@ public class RopeRay : MonoBehaviour
             }
 
             // Draws Green Line Preview
-            Debug.DrawRay(lineStartPoint.position, hit.point, Color.green);
+            Debug.DrawRay(lineStartPoint.position, hit.point - lineStartPoint.position, Color.green);
 
             // Rope Hit to building
             if (PlayerInputCtrl.isRope && RopeController.isRopeCreated == false && hit.collider.tag == "Building")

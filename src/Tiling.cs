@@ -8,7 +8,7 @@ public class Tiling : MonoBehaviour {
     // Update is called once per frame
     void Update ()
     {
-        offset += scrollSpeed;
+        offset += scrollSpeed * Time.deltaTime;
         if (offset >= 1)
             offset = -1f;
         rend.material.SetTextureOffset("_MainTex", new Vector2(-offset, 0) );

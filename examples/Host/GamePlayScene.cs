@@ -193,7 +193,6 @@ namespace Host
             RealisticRopeWithOutSpring verlet = craneRope.AddComponent<RealisticRopeWithOutSpring>();
             verlet.RopeIsConnectTo = crane.transform.position;
             verlet.RopeisHangedFrom = hook.transform;
-            verlet.enabled = false;
             GameObject heli = At(Make.Obj("Helicopter"), 20, 25, 60);
             heli.AddComponent<Heli>();
             Make.Obj("Rotor", heli).AddComponent<Rotaion>();

@@ -34,21 +34,23 @@ namespace Obi
 
 		/// <summary>
 		/// Resets state and then advances the routine once right away, so a routine that ends on
-		/// its first step reports IsDone on return.
+		/// its first step reports IsDone on return. The editor's update advances it after that.
 		/// </summary>
 		void Start()
 		{
 			isDone = false;
 			result = null;
+			UnityEditor.EditorApplication.update += Update;
 			Update();
 		}
 
 		/// <summary>
-		/// Only sets the flag; the routine is not rewound or disposed.
+		/// Sets the flag and leaves the editor's update; the routine is not rewound or disposed.
 		/// </summary>
 		public void Stop()
 		{
 			isDone = true;
+			UnityEditor.EditorApplication.update -= Update;
 		}
 
 		void Update()

@@ -59,6 +59,9 @@ namespace Game.Tests
             Assert.Equal("empty", Fighter.GetComponent<AudioSource>().played.Last().name);
             Run("tap GunCS.Reload");
             Assert.Equal(40, gun.bulletCount);
+            Run("tap GunCS.Reload");
+            Assert.Equal(40, gun.bulletCount);
+            Assert.Equal(40, gun.bulletCapacity);
             Assert.Equal("reload", Fighter.GetComponent<AudioSource>().played.Last().name);
 
             Run("tap GunCS.FireBomb");

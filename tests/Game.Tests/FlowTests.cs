@@ -143,7 +143,7 @@ namespace Game.Tests
 
             Clean();
             Play(1, 1);
-            Fighter.Damage(200);
+            Fighter.Damage(100);
             Run("wait 2.6");
             Run("tap GameOverUI.Replay");
             Run("wait 0.1");

@@ -77,6 +77,13 @@ namespace Game.Tests
             Run("wait 0.3");
             Assert.False(anim.GetBool("Melee"));
 
+            // Climbing with the stick left centred holds on.
+            float height = Fighter.transform.position.y;
+            Run("set PlayerInputCtrl.isClimbing true");
+            Run("wait 0.3");
+            Assert.Equal(height, Fighter.transform.position.y);
+            Run("set PlayerInputCtrl.isClimbing false");
+
             Run("tap PlayerInputCtrl.punch true");
             Assert.True(anim.GetBool("Punch"));
             Assert.False(PlayerInput.JoyStick.axisY.enable);
@@ -143,8 +150,10 @@ namespace Game.Tests
             Run("wait 0.1");
             Assert.False(button.activeSelf);
 
+            // A second press while the vehicle connects is ignored.
             Run("move \"Fighter Player\" 6,0,2");
             Run("wait 0.1");
+            Run("tap PlayerInputCtrl.ChangePlayerCTRL");
             Run("tap PlayerInputCtrl.ChangePlayerCTRL");
             Run("wait 0.02");
             Assert.Equal(1f, PlayerInput.CGPleasewait.alpha);
@@ -216,8 +225,8 @@ namespace Game.Tests
         public void VerletRopeHangsFromItsAnchor()
         {
             Play(1, 1);
+            Run("wait 0.1");
             Run("tap RealisticRopeWithOutSpring.DrawAndDisplayRope true 6 40,20,10 Hook");
-            Run("set RealisticRopeWithOutSpring.enabled true");
             Run("wait 3");
             LineRenderer line = Find("CraneRope").GetComponent<LineRenderer>();
             Assert.Equal(6, line.positionCount);
@@ -226,6 +235,12 @@ namespace Game.Tests
                 Assert.Equal(0.5f, Vector3.Distance(line.GetPosition(i - 1), line.GetPosition(i)), 1);
             Assert.True(line.GetPosition(5).y < 17.6f);
             Assert.Equal(line.GetPosition(4), Find("Hook").transform.position);
+
+            // With the rope switched off, the hook is left where it is put.
+            Run("set RealisticRopeWithOutSpring.IsDrawRealisticRope false");
+            Run("move Hook 40,12,10");
+            Run("wait 0.1");
+            Assert.Equal(new Vector3(40, 12, 10), Find("Hook").transform.position);
         }
 
         [Fact]

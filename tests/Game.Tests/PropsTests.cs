@@ -79,7 +79,7 @@ namespace Game.Tests
             Assert.Equal(Mathf.Repeat(before + 25f, 360f), rotor.localEulerAngles.y, 1);
 
             Material billboard = Find("Billboard").GetComponent<Renderer>().material;
-            float next = -billboard.GetTextureOffset("_MainTex").x + 0.6f;
+            float next = -billboard.GetTextureOffset("_MainTex").x + 0.6f * 0.02f;
             Run("wait 0.02");
             Assert.Equal(-(next >= 1 ? -1f : next), billboard.GetTextureOffset("_MainTex").x, 3);
 
@@ -159,11 +159,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void EditorCoroutineRunsItsFirstStepAtOnce()
+        public void EditorCoroutineRunsItsFirstStepAtOnceThenOneAFrame()
         {
             EditorCoroutine running = EditorCoroutine.StartCoroutine(Steps(2));
             Assert.False(running.IsDone);
             Assert.Equal(1, running.Result);
+            Frames(2);
+            Assert.True(running.IsDone);
+            Assert.Equal(2, running.Result);
             EditorCoroutine done = EditorCoroutine.StartCoroutine(Steps(0));
             Assert.True(done.IsDone);
             Assert.Null(done.Result);
