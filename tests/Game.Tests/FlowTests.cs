@@ -73,7 +73,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LevelCompleteCountsUpPaysAndUnlocksTheNextLevel()
+        public void LevelCompleteCountsUpScoresAndUnlocksTheNextLevel()
         {
             Play(1, 1);
             Object.FindObjectOfType<UIManager>().TotalCashEarn = 100;
