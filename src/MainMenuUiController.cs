@@ -24,7 +24,7 @@ public class MainMenuUiController : MonoBehaviour {
 		uiHandler = FindObjectOfType<UIHandler>();
 		IntegrationManager.Instance.ShowBanner();
 		if (Singleton<GameController>.Instance.soundController != null)
-            Singleton<GameController>.Instance.soundController.PlayMainMenuMusic();
+			Singleton<GameController>.Instance.soundController.PlayMainMenuMusic();
 		IntegrationManager.Instance.UpdateAnalytics("Main Menu Screen");
 		if(Singleton<GameController>.Instance.cameFromLevelCompleted == 1)
 		{
