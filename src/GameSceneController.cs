@@ -133,34 +133,34 @@ public class GameSceneController: MonoBehaviour
 		
 		if (MP [levelNo].GetA () != 0) {
 			Enemies = MP [levelNo].GetA ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "A");
+			int spawned = EnemyInstantiate (Enemies, wayPointIndex, "A");
 			// EnemyInstantiate returns numEnemy, so this brings the remaining count to 0.
-			MP [levelNo].SetA (-BehaviorAnimation);
-			enemyWaveCount=BehaviorAnimation;
+			MP [levelNo].SetA (-spawned);
+			enemyWaveCount=spawned;
 		}
 		else if (MP [levelNo].GetB () != 0) {
 			Enemies = MP [levelNo].GetB ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "B");
-			MP [levelNo].SetB (-BehaviorAnimation);
-			enemyWaveCount=BehaviorAnimation;
+			int spawned = EnemyInstantiate (Enemies, wayPointIndex, "B");
+			MP [levelNo].SetB (-spawned);
+			enemyWaveCount=spawned;
 		}
 		else if (MP [levelNo].GetC () != 0) {
 			Enemies = MP [levelNo].GetC ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "C");
-			MP [levelNo].SetC (-BehaviorAnimation);
-			enemyWaveCount=BehaviorAnimation;
+			int spawned = EnemyInstantiate (Enemies, wayPointIndex, "C");
+			MP [levelNo].SetC (-spawned);
+			enemyWaveCount=spawned;
 		}
 		else if (MP [levelNo].GetD () != 0) {
 			Enemies = MP [levelNo].GetD ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "D");
-			MP [levelNo].SetD (-BehaviorAnimation);
-			enemyWaveCount=BehaviorAnimation;
+			int spawned = EnemyInstantiate (Enemies, wayPointIndex, "D");
+			MP [levelNo].SetD (-spawned);
+			enemyWaveCount=spawned;
 		}
 		else if (MP [levelNo].GetE () != 0) {
 			Enemies = MP [levelNo].GetE ();
-			int BehaviorAnimation = EnemyInstantiate (Enemies, wayPointIndex, "E");
-			MP [levelNo].SetE (-BehaviorAnimation);
-			enemyWaveCount=BehaviorAnimation;
+			int spawned = EnemyInstantiate (Enemies, wayPointIndex, "E");
+			MP [levelNo].SetE (-spawned);
+			enemyWaveCount=spawned;
 		}
 		else {
 			uiManager.EndingMsg("All Suspects are Apprehended!","Check this is not allowed");
@@ -176,7 +176,7 @@ public class GameSceneController: MonoBehaviour
 	// Method to enstanciate the enemies
 	private int EnemyInstantiate(int numEnemy, int wayPointIndex, string behavior)
 	{
-		int var=0;
+		int spawned=0;
 		int inc = 0;
 		for (int i = 0; i < numEnemy; i++) {
 			enemyObj = Instantiate (EnemyPrefab, Vector3.zero, Quaternion.identity) as GameObject;
@@ -193,9 +193,9 @@ public class GameSceneController: MonoBehaviour
 			// The prefab's currentWaypoint is dropped here: the AI resumes from wayPointIndex +
 			// 2i.
 			rccAICarController.currentWaypoint = wayPointIndex + i+inc;
-			var++;
+			spawned++;
 		}
-		return var; // return enemy obj created so far to remove it from mission dictionary.
+		return spawned; // return enemy obj created so far to remove it from mission dictionary.
 	}
 
 	public Material Environment;

@@ -52,7 +52,7 @@ public class GunCS : MonoBehaviour
 	public MyWeaponSystem[] Weapons;
 
 	float bombInterval = 1f;
-	float lastBombInterval;
+	float lastBombTime;
 	public int BombCapacity;
 	public GameObject BombPrefab;
 	public float bombThrowSpeed = 50f;
@@ -249,9 +249,9 @@ public class GunCS : MonoBehaviour
 	public void  FireBomb ()
 	{	
 		//		 If the time is appropriate, make the gun fire
-		if ( Time.time - lastBombInterval >= bombInterval )
+		if ( Time.time - lastBombTime >= bombInterval )
 		{
-			lastBombInterval = Time.time;
+			lastBombTime = Time.time;
 
 			if (this.BombCapacity > 0 )
 			{

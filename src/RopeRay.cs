@@ -22,7 +22,7 @@ public class RopeRay : MonoBehaviour
 
     int ropableMask;
 
-    Vector3 temp;
+    Vector3 ropeTarget;
 
     public static bool IsRope = false;
 
@@ -101,8 +101,8 @@ public class RopeRay : MonoBehaviour
                 
 
                 // To move to hook position
-                PlayerCtrl.targetPosition = temp;
-                // targetPosition copies temp, which SetDestination filled just above. Moving these
+                PlayerCtrl.targetPosition = ropeTarget;
+                // targetPosition copies ropeTarget, which SetDestination filled just above. Moving these
                 // lines before that call would send the player to a stale point.
                 PlayerCtrl.targetTransform = hit.transform;
 
@@ -207,10 +207,10 @@ public class RopeRay : MonoBehaviour
     /// </summary>
     public void SetDestination(Vector3 destination)
     {
-        temp.x = destination.x;
-        temp.y = destination.y - 1.5f;
-        temp.z = destination.z;
-        Instantiate(hitPointObj, temp, Quaternion.identity);
+        ropeTarget.x = destination.x;
+        ropeTarget.y = destination.y - 1.5f;
+        ropeTarget.z = destination.z;
+        Instantiate(hitPointObj, ropeTarget, Quaternion.identity);
         
     }
 
