@@ -62,8 +62,7 @@ public class CheckDailyBonuns : MonoBehaviour {
 	public int CurrentGiftStatus()
 	{
 		// Index 0 to 6 of the next day to claim.
-		int currentStatus = PlayerPrefs.GetInt ("CurrentGiftCollected", 0);
-		return currentStatus;		
+		return PlayerPrefs.GetInt ("CurrentGiftCollected", 0);		
 	}
 
 	public void RewardCollected(int reward)
@@ -107,7 +106,6 @@ public class CheckDailyBonuns : MonoBehaviour {
 	/// </summary>
 	public void ResetTime()
 	{
-		DateTime time1 = System.DateTime.Now;
-		PlayerPrefs.SetString ("LoginDayTime", time1.ToString ());		
+		PlayerPrefs.SetString ("LoginDayTime", System.DateTime.Now.ToString ());		
 	}
 }

@@ -195,7 +195,7 @@ public class EnemyController : MonoBehaviour {
 	void InitializeHealth()
 	{
 		currentHealth = startingHealth;
-		GetComponent<EnemyLocator>().updateBarValue((float)1);
+		GetComponent<EnemyLocator>().updateBarValue(1f);
 	}
 		
 	void Update()

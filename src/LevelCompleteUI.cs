@@ -58,8 +58,8 @@ public class LevelCompleteUI : BaseUI {
     {
         timerReward = System.Convert.ToInt16((uiManager.timerCounter / 100f * 50));
         totalVal = uiManager.TotalCashEarn + timerReward;
-        Constants.SetTotalScore(System.Convert.ToInt32(totalVal));
-        SetPlayerScore(System.Convert.ToInt32(totalVal));
+        Constants.SetTotalScore(totalVal);
+        SetPlayerScore(totalVal);
     }
 
     void SetPlayerScore(int newScore)

@@ -104,8 +104,7 @@ public class PlayerController : MonoBehaviour
 
         if (coll.gameObject.tag == "EndPoint")
         {
-            UIManager UIManagerr = GameObject.FindObjectOfType<UIManager>();
-            UIManagerr.GameCompleted();
+            GameObject.FindObjectOfType<UIManager>().GameCompleted();
             coll.gameObject.SetActive(false);
         }
     }

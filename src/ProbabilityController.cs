@@ -15,9 +15,7 @@ using UnityEngine;
              for (int i = 0; i < items.Length; ++i)
                 probability[i] = items[i].Percent;
 
-             var rand = GetRandom(probability);
-               
-             return rand;
+             return GetRandom(probability);
         }
         /// <summary>
         /// Walks cumulative ranges. For [0.5, 0.3, 0.2] and a draw of 0.65, it subtracts 0.5 to
