@@ -545,7 +545,7 @@ public class Gangster : MonoBehaviour
             {
                 randomDirection += this.transform.position;
             }
-            if (NavMesh.SamplePosition(randomDirection, out hit, walkRadius, -1) == true && NavMesh.CalculatePath(this.transform.position, hit.position, -1, path) == true)
+            if (NavMesh.SamplePosition(randomDirection, out hit, walkRadius, NavMesh.AllAreas) == true && NavMesh.CalculatePath(this.transform.position, hit.position, NavMesh.AllAreas, path) == true)
             {
 
                 if (hit.position.x == Mathf.Infinity)
